@@ -1,0 +1,24 @@
+using System;
+
+namespace Model.Entities
+{
+    /// <summary>A product registered in a new-product request.</summary>
+    public class ReporteAltaProducto
+    {
+        public string CLV_ALTA { get; set; }
+        public DateTime FEC_ALTA { get; set; }
+        public string clv_Art { get; set; }
+        public string descr { get; set; }
+        public string uni_emp { get; set; }
+        public string lin_prod { get; set; }
+        public string proveedor1 { get; set; }
+        public string proveedor2 { get; set; }
+        public string comprador { get; set; }
+        public string JefeDepartamento { get; set; }
+        public string cveesqimp { get; set; }
+        public string CVE_PRODSERV { get; set; }
+        public decimal prec_lista { get; set; }
+        public decimal precio1 { get; set; }
+        public decimal nuevo_p1 { get; set; }
+    }
+}
