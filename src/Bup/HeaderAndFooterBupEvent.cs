@@ -5,6 +5,7 @@ using Model.Entities;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using iTextSharp.text.pdf.draw;
 
 namespace Report.Bup
 {
@@ -263,8 +264,8 @@ namespace Report.Bup
         }
 
         /// <summary>
-        /// At close, PageNumber is the last page number, so both templates receive the final page
-        /// count; any page that placed these templates would show that total.
+        /// At close, PageNumber is one past the last page, so both templates receive PageNumber - 1,
+        /// the final page count; any page that placed these templates would show that total.
         /// </summary>
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
@@ -277,14 +278,14 @@ namespace Report.Bup
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                headerTemplate.ShowText((writer.PageNumber).ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
 
                 //FOOTER
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText((writer.PageNumber).ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception er)

@@ -2,6 +2,7 @@ using System;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using iTextSharp.text.pdf.draw;
 
 using System.IO;
 using Model.Entities;
@@ -288,14 +289,14 @@ namespace Report.Compras
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                // writer.PageNumber at close time is the number of the last page.
-                headerTemplate.ShowText(writer.PageNumber.ToString());
+                // writer.PageNumber at close time is one past the number of the last page.
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
 
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText(writer.PageNumber.ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception exc)

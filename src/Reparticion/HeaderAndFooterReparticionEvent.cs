@@ -1,5 +1,6 @@
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using iTextSharp.text.pdf.draw;
 using Model.Entities;
 using System;
 
@@ -279,8 +280,8 @@ namespace Report.Reparticion
             }
         }
         /// <summary>
-        /// At close writer.PageNumber is the last page number; both templates are filled with it
-        /// here because the count is only known at the end.
+        /// At close writer.PageNumber is one past the last page number; both templates are filled
+        /// with PageNumber - 1 here because the count is only known at the end.
         /// </summary>
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
@@ -293,12 +294,12 @@ namespace Report.Reparticion
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                headerTemplate.ShowText((writer.PageNumber).ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText((writer.PageNumber).ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception e) {
