@@ -216,7 +216,7 @@ namespace Report
         }
 
         /// <summary>
-        /// PageNumber here is the number of the page being finished, so it serves as the total
+        /// PageNumber here is one past the last page, so PageNumber - 1 serves as the total
         /// count.
         /// </summary>
         public override void OnCloseDocument(PdfWriter writer, Document document)
@@ -226,13 +226,13 @@ namespace Report
             headerTemplate.BeginText();
             headerTemplate.SetFontAndSize(bf, 12);
             headerTemplate.SetTextMatrix(0, 0);
-            headerTemplate.ShowText((writer.PageNumber).ToString());
+            headerTemplate.ShowText((writer.PageNumber - 1).ToString());
             headerTemplate.EndText();
 
             footerTemplate.BeginText();
             footerTemplate.SetFontAndSize(bf, 12);
             footerTemplate.SetTextMatrix(0, 0);
-            footerTemplate.ShowText((writer.PageNumber).ToString());
+            footerTemplate.ShowText((writer.PageNumber - 1).ToString());
             footerTemplate.EndText();
         }
     }

@@ -57,7 +57,7 @@ namespace Report
             var titleBoldFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
             var titleBoldFontBig = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
             Phrase phraseNombreEmpresa = new Phrase("Empresa Ejemplo", titleBoldFontBig);
-            Phrase phraseNombreReporte = new Phrase($"Reporte de Ventas y Utilidades por {Title}", titleBoldFont);
+            Phrase phraseNombreReporte = new Phrase(NombreReporte, titleBoldFont);
             Phrase phraseFecha = new Phrase(DateTime.Today.ToShortDateString(), titleBoldFont);
             Phrase phraseIntervalo = new Phrase($"Del {StarDate.ToShortDateString()} Al {EndDate.ToShortDateString()}", titleFont);
             Phrase phraseSucursal = new Phrase($"SUC: {Sucursal}", titleFont);
@@ -141,15 +141,18 @@ namespace Report
             headerTemplate.BeginText();
             headerTemplate.SetFontAndSize(bf, 12);
             headerTemplate.SetTextMatrix(0, 0);
-            headerTemplate.ShowText((writer.PageNumber).ToString());
+            headerTemplate.ShowText((writer.PageNumber - 1).ToString());
             headerTemplate.EndText();
 
             footerTemplate.BeginText();
             footerTemplate.SetFontAndSize(bf, 12);
             footerTemplate.SetTextMatrix(0, 0);
-            footerTemplate.ShowText((writer.PageNumber).ToString());
+            footerTemplate.ShowText((writer.PageNumber - 1).ToString());
             footerTemplate.EndText();
         }
+
+        /// <value>The report's name in the header; the landscape reports that reuse this event give their own.</value>
+        protected virtual string NombreReporte => $"Reporte de Ventas y Utilidades por {Title}";
 
         /// <value>String that will be shown in the header</value>
         public string Title { get; set; }
