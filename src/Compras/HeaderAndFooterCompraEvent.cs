@@ -232,7 +232,7 @@ namespace Report.Compras
         }
 
         /// <summary>
-        /// Fills both templates with the final writer.PageNumber once all pages exist. If
+        /// Fills both templates with the page count, writer.PageNumber - 1 once all pages exist. If
         /// OnOpenDocument failed, the templates are null and the error is only logged.
         /// </summary>
         public override void OnCloseDocument(PdfWriter writer, Document document)
@@ -243,12 +243,12 @@ namespace Report.Compras
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                headerTemplate.ShowText(writer.PageNumber.ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText(writer.PageNumber.ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception e)

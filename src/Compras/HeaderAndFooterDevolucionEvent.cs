@@ -225,8 +225,8 @@ namespace Report.Compras
         }
 
         /// <summary>
-        /// After the last page, writer.PageNumber is written into both templates. This gives the
-        /// total page count to any page that shows them.
+        /// After the last page, writer.PageNumber is one past it, so PageNumber - 1 is written into
+        /// both templates. This gives the total page count to any page that shows them.
         /// </summary>
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
@@ -238,12 +238,12 @@ namespace Report.Compras
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                headerTemplate.ShowText(writer.PageNumber.ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText(writer.PageNumber.ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception e)

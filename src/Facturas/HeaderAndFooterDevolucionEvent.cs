@@ -308,8 +308,8 @@ namespace Report.Facturas
         {
             try
             {
-                // At close, PageNumber holds the number of the last page, which the templates
-                // record as the total page count.
+                // At close, PageNumber is one past the number of the last page; the templates
+                // record PageNumber - 1 as the total page count.
                 base.OnCloseDocument(writer, document);
                 headerTemplate.BeginText();
                 // The font must be set inside each BeginText/EndText block before ShowText, or the
@@ -317,14 +317,14 @@ namespace Report.Facturas
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
                 //Numeramos el encabezado con el numero total de paginas
-                headerTemplate.ShowText(writer.PageNumber.ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
 
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
                 //Numeramos el pié del documento con el numero total de paginas
-                footerTemplate.ShowText(writer.PageNumber.ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception e)

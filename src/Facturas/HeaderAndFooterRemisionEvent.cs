@@ -257,7 +257,7 @@ namespace Report.Facturas
         }
 
         /// <summary>
-        /// Runs after the last page. writer.PageNumber at this point is the total page count.
+        /// Runs after the last page. writer.PageNumber at this point is one past the page count.
         /// </summary>
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
@@ -268,13 +268,13 @@ namespace Report.Facturas
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                headerTemplate.ShowText((writer.PageNumber).ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
 
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText((writer.PageNumber).ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception e)

@@ -169,20 +169,20 @@ namespace Report.Traspasos
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
 
-            // By the time the document closes, PageNumber is the last page number, which becomes
-            // the "Y" in the footer.
+            // By the time the document closes, PageNumber is one past the last page number, so
+            // PageNumber - 1 becomes the "Y" in the footer.
             base.OnCloseDocument(writer, document);
 
             headerTemplate.BeginText();
             headerTemplate.SetFontAndSize(bf, 12);
             headerTemplate.SetTextMatrix(0, 0);
-            headerTemplate.ShowText((writer.PageNumber).ToString());
+            headerTemplate.ShowText((writer.PageNumber - 1).ToString());
             headerTemplate.EndText();
 
             footerTemplate.BeginText();
             footerTemplate.SetFontAndSize(bf, 12);
             footerTemplate.SetTextMatrix(0, 0);
-            footerTemplate.ShowText((writer.PageNumber).ToString());
+            footerTemplate.ShowText((writer.PageNumber - 1).ToString());
             footerTemplate.EndText();
         }
 

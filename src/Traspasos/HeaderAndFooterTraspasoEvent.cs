@@ -305,13 +305,13 @@ namespace Report.Traspasos
                 headerTemplate.BeginText();
                 headerTemplate.SetFontAndSize(bf, 12);
                 headerTemplate.SetTextMatrix(0, 0);
-                headerTemplate.ShowText((writer.PageNumber).ToString());
+                headerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 headerTemplate.EndText();
 
                 footerTemplate.BeginText();
                 footerTemplate.SetFontAndSize(bf, 12);
                 footerTemplate.SetTextMatrix(0, 0);
-                footerTemplate.ShowText((writer.PageNumber).ToString());
+                footerTemplate.ShowText((writer.PageNumber - 1).ToString());
                 footerTemplate.EndText();
             }
             catch (Exception e)
