@@ -72,9 +72,11 @@ namespace Report
                     totalTiendaMinve.Cant += area.Departamentos.Sum(dp => dp.Minve.Cant);
                     totalTiendaMinve.Existencia += area.Departamentos.Sum(dp => dp.Minve.Existencia);
                 }
-                // The total row is written without the from and to columns and without a final
-                // newline, so its fields sit two columns to the left of the header.
+                // The store total row starts with the from and to columns like every other row.
+                csvStream.Write(from + ",");
+                csvStream.Write(to + ",");
                 printMinve(csvStream, totalTiendaMinve);
+                csvStream.Write(newline);
             }
         }
 
