@@ -92,7 +92,7 @@ namespace Report
             xlsWriter.writeTextInCell("A4", string.Format("Proveedor: {0}", orden.Proveedor.Nombre));
             xlsWriter.writeTextInCell("J4", string.Format("{0}", orden.Proveedor.Clave));
 
-            xlsWriter.writeTextInCell("A5", string.Format("Direccion: {0} {1}", config.DatosEmpresa?.Calle, config.DatosEmpresa?.Colonia));
+            xlsWriter.writeTextInCell("A5", string.Format("Direccion: {0}", orden.Proveedor?.Calle));
             xlsWriter.writeTextInCell("J5", string.Format("Fecha Elab: {0}", orden.FechaElaboracion));
 
             xlsWriter.writeTextInCell("A6", string.Format("Poblacion: {0}", orden.Proveedor?.Localidad));

@@ -73,7 +73,7 @@ namespace Report.InventarioRotativo
             xlsWriter.writeTextInCell("G1", "" + DateTime.Now.ToShortDateString());
             xlsWriter.writeTextInCell("G2", "" + sucursal);
 
-            xlsWriter.writeTextInCell("C2", "Reporte de alta de productos");
+            xlsWriter.writeTextInCell("C2", "Reporte de inventario rotativo");
 
             xlsWriter.writeNumberAsTextInCell("A5", "CVE_ART");
             xlsWriter.writeTextInCell("B5", "DESCR");
@@ -115,7 +115,7 @@ namespace Report.InventarioRotativo
                 index++;
             }
 
-            xlsWriter.writeInRange(row, 1, row + registros.Count - 1, 8, data);
+            xlsWriter.writeInRange(row, 1, row + registros.Count - 1, 9, data);
 
         }
     }

@@ -147,34 +147,34 @@ namespace Report.RvuConsolidado
             xlsWriter.writeTextInCell("BH5", "Mermas Totales Periodo (SUC. CB)", "");
             xlsWriter.writeTextInCell("BI5", "MermasPeriodo/VtaPeriodo (SUC. CB)", "");
             xlsWriter.writeTextInCell("BJ5", "MermasRegRotativo VS MermaInventarioGral (SUC. CB)", "");
-            // Titles BK to CJ repeat the same labels as AK to BJ. body() also fills indexes 62 to
-            // 87 from the same fields as 36 to 61.
-            xlsWriter.writeTextInCell("BK5", "Cto_Vta (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BL5", "Cto_Md (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BM5", "Cto_Ci (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BN5", "Cto_Falt (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BO5", "Cto_Total (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BP5", "Vta_Neta (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BQ5", "Util_Op (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BR5", "Mg_Op (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BS5", "Util_Neta (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BT5", "Mg_Neto (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BU5", "Cant (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BV5", "Existencia (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BW5", "Rotacion (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BX5", "Cto Unitario (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BY5", "Vta Rvu_Periodo (SUC. CB),", "");
-            xlsWriter.writeTextInCell("BZ5", "Cto Falt Antes Inventario (SUC. CB),", "");
-            xlsWriter.writeTextInCell("CA5", "Dif Importe 2do Conteo (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CB5", "Cto Falt DespuesInventario (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CC5", "CtoFaltante/VtaPeriodo (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CD5", "CtoFalt/CtoInventarioGral (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CE5", "Pzas Vendidas (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CF5", "Pzas Mermadas Previo Inventario Gral. (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CG5", "Pzas Mermadas Inventario Fisico (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CH5", "Mermas Totales Periodo (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CI5", "MermasPeriodo/VtaPeriodo (SUC. CB)", "");
-            xlsWriter.writeTextInCell("CJ5", "MermasRegRotativo VS MermaInventarioGral (SUC. CB)", "");
+            // Titles BK to CJ head the SucFM block, with the same labels as AK to BJ. body() fills
+            // indexes 62 to 87 from SucFM.
+            xlsWriter.writeTextInCell("BK5", "Cto_Vta (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BL5", "Cto_Md (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BM5", "Cto_Ci (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BN5", "Cto_Falt (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BO5", "Cto_Total (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BP5", "Vta_Neta (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BQ5", "Util_Op (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BR5", "Mg_Op (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BS5", "Util_Neta (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BT5", "Mg_Neto (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BU5", "Cant (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BV5", "Existencia (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BW5", "Rotacion (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BX5", "Cto Unitario (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BY5", "Vta Rvu_Periodo (SUC. FM),", "");
+            xlsWriter.writeTextInCell("BZ5", "Cto Falt Antes Inventario (SUC. FM),", "");
+            xlsWriter.writeTextInCell("CA5", "Dif Importe 2do Conteo (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CB5", "Cto Falt DespuesInventario (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CC5", "CtoFaltante/VtaPeriodo (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CD5", "CtoFalt/CtoInventarioGral (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CE5", "Pzas Vendidas (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CF5", "Pzas Mermadas Previo Inventario Gral. (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CG5", "Pzas Mermadas Inventario Fisico (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CH5", "Mermas Totales Periodo (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CI5", "MermasPeriodo/VtaPeriodo (SUC. FM)", "");
+            xlsWriter.writeTextInCell("CJ5", "MermasRegRotativo VS MermaInventarioGral (SUC. FM)", "");
 
             // Data rows start below the titles on row 5, leaving row 4 as a gap. body() reads this
             // value.
@@ -183,8 +183,8 @@ namespace Report.RvuConsolidado
 
         /// <summary>
         /// Fills a single object grid from the records and sends it to the writer in one call. The
-        /// list must not be null. Every record's SucCM and SucCB must be set, since their fields
-        /// are read without a null check.
+        /// list must not be null. Every record's SucCM, SucCB and SucFM must be set, since their
+        /// fields are read without a null check.
         /// </summary>
         public void body(List<RegistroRVUConsolidado> registros, DateTime from, DateTime to)
         {
@@ -264,34 +264,34 @@ namespace Report.RvuConsolidado
                 bytes[index, 59] = string.Format("{0}", registro.SucCB.SUC_MermasTotalesPeriodo);//BH
                 bytes[index, 60] = string.Format("{0}", registro.SucCB.SUC_MermasPeriodoEntreVtaPeriodo);//BI
                 bytes[index, 61] = string.Format("{0}", registro.SucCB.SUC_MermasRegRotativo_VS_MermaInventarioGral);
-                // Indexes 62 to 87 read the same SucCB fields again, in the same order as 36 to
-                // 61.
-                bytes[index, 62] = string.Format("{0}", registro.SucCB.SUC_Cto_Vta);//Cto_Vta 
-                bytes[index, 63] = string.Format("{0}", registro.SucCB.SUC_Cto_Md);//Cto_Md 
-                bytes[index, 64] = string.Format("{0}", registro.SucCB.SUC_Cto_Ci);//Cto_Ci 
-                bytes[index, 65] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt);//Cto_Falt 
-                bytes[index, 66] = string.Format("{0}", registro.SucCB.SUC_Cto_Total);//Cto_Total 
-                bytes[index, 67] = string.Format("{0}", registro.SucCB.SUC_Vta_Neta);//Vta_Neta 
-                bytes[index, 68] = string.Format("{0}", registro.SucCB.SUC_Util_Op);//Util_Op 
-                bytes[index, 69] = string.Format("{0}", registro.SucCB.SUC_Mg_Op);//Mg_Op 
-                bytes[index, 70] = string.Format("{0}", registro.SucCB.SUC_Util_Neta);//Util_Neta 
-                bytes[index, 71] = string.Format("{0}", registro.SucCB.SUC_Mg_Neto);//Mg_Neto 
-                bytes[index, 72] = string.Format("{0}", registro.SucCB.SUC_Cant);//Cant 
-                bytes[index, 73] = string.Format("{0}", registro.SucCB.SUC_Existencia);//Existencia 
-                bytes[index, 74] = string.Format("{0}", registro.SucCB.SUC_Rotacion);//Rotacion 
-                bytes[index, 75] = string.Format("{0}", registro.SucCB.SUC_Cto_Unitario);//Cto Unitario 
-                bytes[index, 76] = string.Format("{0}", registro.SucCB.SUC_Vta_Rvu_Periodo);//Vta Rvu_Periodo 
-                bytes[index, 77] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt_AntesInventario);//Cto Falt Antes Inventario
-                bytes[index, 78] = string.Format("{0}", registro.SucCB.SUC_DifImporte2doConteo);
-                bytes[index, 79] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt_DespuesInventario);
-                bytes[index, 80] = string.Format("{0}", registro.SucCB.CtoFaltante_Entre_VtaPeriodo);
-                bytes[index, 81] = string.Format("{0}", registro.SucCB.CtoFaltEntreCtoInventarioGral);
-                bytes[index, 82] = string.Format("{0}", registro.SucCB.SUC_Pzas_Vendidas);
-                bytes[index, 83] = string.Format("{0}", registro.SucCB.SUC_Pzas_MermadasPrevioInventarioGral);
-                bytes[index, 84] = string.Format("{0}", registro.SucCB.SUC_Pzas_MermadasInventarioFisico);
-                bytes[index, 85] = string.Format("{0}", registro.SucCB.SUC_MermasTotalesPeriodo);
-                bytes[index, 86] = string.Format("{0}", registro.SucCB.SUC_MermasPeriodoEntreVtaPeriodo);
-                bytes[index, 87] = string.Format("{0}", registro.SucCB.SUC_MermasRegRotativo_VS_MermaInventarioGral);
+                // Indexes 62 to 87 take the SucFM figures, in the same order as 36 to 61, under
+                // titles BK to CJ.
+                bytes[index, 62] = string.Format("{0}", registro.SucFM.SUC_Cto_Vta);//Cto_Vta 
+                bytes[index, 63] = string.Format("{0}", registro.SucFM.SUC_Cto_Md);//Cto_Md 
+                bytes[index, 64] = string.Format("{0}", registro.SucFM.SUC_Cto_Ci);//Cto_Ci 
+                bytes[index, 65] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt);//Cto_Falt 
+                bytes[index, 66] = string.Format("{0}", registro.SucFM.SUC_Cto_Total);//Cto_Total 
+                bytes[index, 67] = string.Format("{0}", registro.SucFM.SUC_Vta_Neta);//Vta_Neta 
+                bytes[index, 68] = string.Format("{0}", registro.SucFM.SUC_Util_Op);//Util_Op 
+                bytes[index, 69] = string.Format("{0}", registro.SucFM.SUC_Mg_Op);//Mg_Op 
+                bytes[index, 70] = string.Format("{0}", registro.SucFM.SUC_Util_Neta);//Util_Neta 
+                bytes[index, 71] = string.Format("{0}", registro.SucFM.SUC_Mg_Neto);//Mg_Neto 
+                bytes[index, 72] = string.Format("{0}", registro.SucFM.SUC_Cant);//Cant 
+                bytes[index, 73] = string.Format("{0}", registro.SucFM.SUC_Existencia);//Existencia 
+                bytes[index, 74] = string.Format("{0}", registro.SucFM.SUC_Rotacion);//Rotacion 
+                bytes[index, 75] = string.Format("{0}", registro.SucFM.SUC_Cto_Unitario);//Cto Unitario 
+                bytes[index, 76] = string.Format("{0}", registro.SucFM.SUC_Vta_Rvu_Periodo);//Vta Rvu_Periodo 
+                bytes[index, 77] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt_AntesInventario);//Cto Falt Antes Inventario
+                bytes[index, 78] = string.Format("{0}", registro.SucFM.SUC_DifImporte2doConteo);
+                bytes[index, 79] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt_DespuesInventario);
+                bytes[index, 80] = string.Format("{0}", registro.SucFM.CtoFaltante_Entre_VtaPeriodo);
+                bytes[index, 81] = string.Format("{0}", registro.SucFM.CtoFaltEntreCtoInventarioGral);
+                bytes[index, 82] = string.Format("{0}", registro.SucFM.SUC_Pzas_Vendidas);
+                bytes[index, 83] = string.Format("{0}", registro.SucFM.SUC_Pzas_MermadasPrevioInventarioGral);
+                bytes[index, 84] = string.Format("{0}", registro.SucFM.SUC_Pzas_MermadasInventarioFisico);
+                bytes[index, 85] = string.Format("{0}", registro.SucFM.SUC_MermasTotalesPeriodo);
+                bytes[index, 86] = string.Format("{0}", registro.SucFM.SUC_MermasPeriodoEntreVtaPeriodo);
+                bytes[index, 87] = string.Format("{0}", registro.SucFM.SUC_MermasRegRotativo_VS_MermaInventarioGral);
                 // The array row advances once per record, so the list order is the row order in
                 // the sheet.
                 index++;
@@ -300,7 +300,7 @@ namespace Report.RvuConsolidado
             // header() must run first. The last row is row + Count - 1. For example, 3 records
             // starting at row 6 fill rows 6 to 8. With an empty list the last row is one above the
             // first.
-            xlsWriter.writeInRange(row, 1, row + registros.Count - 1, 30, bytes);
+            xlsWriter.writeInRange(row, 1, row + registros.Count - 1, 88, bytes);
         }
     }
 }
