@@ -51,16 +51,18 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Ends the session: every workbook still open is closed unsaved.</summary>
         public void Quit()
         {
-            foreach (Workbook workbook in Workbooks.ToList())
+            foreach (Workbook workbook in Workbooks.open.ToList())
             {
                 workbook.Close(false);
             }
         }
     }
 
-    public class Workbooks : List<Workbook>
+    public class Workbooks
     {
         private readonly Application application;
+
+        internal readonly List<Workbook> open = new List<Workbook>();
 
         internal Workbooks(Application application)
         {
@@ -71,7 +73,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbook Add(object Template)
         {
             Workbook workbook = new Workbook(this);
-            Add(workbook);
+            open.Add(workbook);
             workbook.Sheets.Add();
             applyStandardFont();
             return workbook;
@@ -79,7 +81,7 @@ namespace Microsoft.Office.Interop.Excel
 
         internal void applyStandardFont()
         {
-            foreach (Workbook workbook in this)
+            foreach (Workbook workbook in open)
             {
                 workbook.setFont(application.standardFont, application.standardFontSize);
             }
@@ -119,7 +121,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
         {
-            workbooks.Remove(this);
+            workbooks.open.Remove(this);
             Book.Dispose();
         }
 
