@@ -34,5 +34,11 @@ namespace Report.Tests
         {
             return string.Join("\n", PdfPages(path));
         }
+
+        /// <summary>A CSV file's lines, each split on commas, each field trimmed.</summary>
+        public static string[][] CsvRows(string path)
+        {
+            return File.ReadAllLines(path).Select(line => line.Split(',').Select(field => field.Trim()).ToArray()).ToArray();
+        }
     }
 }
