@@ -12,9 +12,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlHAlign
     {
-        xlHAlignCenter = -4108,
-        xlHAlignLeft = -4131,
-        xlHAlignRight = -4152
+        xlHAlignCenter = -4108
     }
 
     public enum XlBordersIndex
@@ -208,19 +206,26 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Range
     {
-        internal Range(IXLRange target)
+        internal Range(IXLRange target, bool entireColumns = false)
         {
             Target = target;
+            this.entireColumns = entireColumns;
         }
 
         internal IXLRange Target { get; }
+
+        // Styles of whole columns go to the columns themselves, not to each of their cells.
+        private readonly bool entireColumns;
+
+        private IXLStyle Style => entireColumns
+            ? Target.Worksheet.Columns(Target.RangeAddress.FirstAddress.ColumnNumber, Target.RangeAddress.LastAddress.ColumnNumber).Style
+            : Target.Style;
 
         public Range this[object RowIndex, object ColumnIndex] =>
             new Range(Target.Cell((int)RowIndex, (int)ColumnIndex).AsRange());
 
         /// <summary>The whole columns that the range spans.</summary>
-        public Range EntireColumn => new Range(Target.Worksheet.Range(1, Target.RangeAddress.FirstAddress.ColumnNumber,
-            XLHelper.MaxRowNumber, Target.RangeAddress.LastAddress.ColumnNumber));
+        public Range EntireColumn => new Range(Target, true);
 
         /// <summary>
         /// Sets every cell: one value fills them all, an array goes cell by cell from the top-left
@@ -253,24 +258,17 @@ namespace Microsoft.Office.Interop.Excel
 
         public object NumberFormat
         {
-            set { Target.Style.NumberFormat.Format = (string)value; }
+            set { Style.NumberFormat.Format = (string)value; }
         }
 
+        /// <summary>Only centring is asked for.</summary>
         public object HorizontalAlignment
         {
             set
             {
-                switch ((XlHAlign)value)
+                if ((XlHAlign)value == XlHAlign.xlHAlignCenter)
                 {
-                    case XlHAlign.xlHAlignCenter:
-                        Target.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
-                        break;
-                    case XlHAlign.xlHAlignLeft:
-                        Target.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
-                        break;
-                    case XlHAlign.xlHAlignRight:
-                        Target.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Right;
-                        break;
+                    Target.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 }
             }
         }
