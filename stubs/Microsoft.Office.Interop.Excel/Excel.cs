@@ -155,15 +155,11 @@ namespace Microsoft.Office.Interop.Excel
             return new Worksheet(workbook.Book.Worksheet((int)Index));
         }
 
-        /// <summary>Adds a sheet named SheetN after the sheet given, else before the first.</summary>
-        public object Add(object Before = null, object After = null, object Count = null, object Type = null)
+        /// <summary>Adds a sheet named SheetN after the sheet given, else as the first.</summary>
+        public object Add(object After = null)
         {
             int position = After is Worksheet after ? after.Sheet.Position + 1 : 1;
-            if (Before is Worksheet before)
-            {
-                position = before.Sheet.Position;
-            }
-            int number = this.Count + 1;
+            int number = Count + 1;
             while (workbook.Book.Worksheets.Contains("Sheet" + number))
             {
                 number++;
@@ -183,7 +179,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name
         {
-            get { return Sheet.Name; }
             set { Sheet.Name = value; }
         }
 
