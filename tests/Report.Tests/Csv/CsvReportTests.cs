@@ -169,28 +169,12 @@ namespace Report.Tests.Csv
             Assert.Equal("31", Field(rows, 2, "Precio1"));
         }
 
-        private static List<RvuArea> Areas()
-        {
-            return new List<RvuArea>
-            {
-                new RvuArea { Departamentos = new List<RvuDepartamento>
-                {
-                    new RvuDepartamento { Minve = new Minve { Clave = "D01", Descripcion = "Abarrotes", Cto_vta = 600, Vta_neta = 1000, Cant = 50, Existencia = 25, Linea = "ABA" } },
-                    new RvuDepartamento { Minve = new Minve { Clave = "D02", Descripcion = "Lacteos", Cto_vta = 300, Vta_neta = 400, Cant = 20, Existencia = 10, Linea = "LAC" } }
-                } },
-                new RvuArea { Departamentos = new List<RvuDepartamento>
-                {
-                    new RvuDepartamento { Minve = new Minve { Clave = "D03", Descripcion = "Limpieza", Cto_vta = 100, Cto_falt = 5, Vta_neta = 200, Cant = 10, Existencia = 10, Linea = "LIM" } }
-                } }
-            };
-        }
-
         [Fact]
         public void Rvu_WritesDepartmentsThenAreaTotalsThenStoreTotal()
         {
             string path = TestFiles.NewPath(".csv");
 
-            new CsvReporteRvu().build(Areas(), From, To, path);
+            new CsvReporteRvu().build(Samples.RvuAreas(), From, To, path);
 
             string[][] rows = TestFiles.CsvRows(path);
             Assert.Equal(new[] { "D01", "D02", "---", "D03", "---", "---" }, rows.Skip(1).Select(row => Field(new[] { rows[0], row }, 1, "Codigo")));

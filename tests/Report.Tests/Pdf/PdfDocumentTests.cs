@@ -16,32 +16,14 @@ namespace Report.Tests.Pdf
     /// </summary>
     public class PdfDocumentTests
     {
-        internal static Configuracion Config()
-        {
-            return new Configuracion
-            {
-                DatosEmpresa = new DatosEmpresa { Nombre = "Abarrotes del Centro", Calle = "Juarez 120", Colonia = "Centro", Localidad = "Puebla", Estado = "Pue." }
-            };
-        }
-
         private static string Words(decimal amount)
         {
             return new ConvertNumberToLetter().parse((double)amount);
         }
 
-        private static Proveedor Supplier()
-        {
-            return new Proveedor { Nombre = "Granos del Bajio", Clave = "PRV-7", Calle = "Hidalgo 5", Localidad = "Celaya", Telefono = "461 555 0199", Rfc = "GBA900101XX1" };
-        }
-
         private static ClienteSae Customer()
         {
             return new ClienteSae { NOMBRE = "Tienda La Esquina", CLAVE = "CLI-15", CALLE = "Reforma 8", LOCALIDAD = "Cholula", TELEFONO = "222 555 0101", RFC = "TES010101AB1" };
-        }
-
-        private static Observacion Note(string content)
-        {
-            return new Observacion { Content = content };
         }
 
         [Fact]
@@ -52,7 +34,7 @@ namespace Report.Tests.Pdf
             bup.Productos.Add(new BoletinUnico_Producto { Sucursales = "CB", CVE_ART = "750200", DESCR = "Frijol", PrecioNormal = 30m, Preciaso = 24.5m, AnunciarComo = "Oferta", Observaciones = "-" });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteBup().build(bup, Config(), path));
+            Assert.True(new PdfReporteBup().build(bup, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Abarrotes del Centro", text);
@@ -68,15 +50,15 @@ namespace Report.Tests.Pdf
         {
             AltaCompraSae compra = new AltaCompraSae
             {
-                Folio = "C-880", NumeroOrden = "OC-12", Proveedor = Supplier(), ReferenciaProveedor = "FAC-77",
+                Folio = "C-880", NumeroOrden = "OC-12", Proveedor = Samples.Supplier(), ReferenciaProveedor = "FAC-77",
                 FechaDoc = new DateTime(2026, 3, 1), FechaRec = new DateTime(2026, 3, 2), FechaPag = new DateTime(2026, 3, 31),
-                Subtotal = 1000m, TotalIva = 160m, Importe = 1160m, Observacion = Note("Pago a 30 dias")
+                Subtotal = 1000m, TotalIva = 160m, Importe = 1160m, Observacion = Samples.Note("Pago a 30 dias")
             };
-            compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 24, Cajas = 2, UnidadEmpaque = 12, CostoPorUnidad = 25m, CostoPorCaja = 300m, TotalPartida = 600m, Observacion = Note("") });
-            compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 12, Cajas = 1, UnidadEmpaque = 12, CostoPorUnidad = 33.33m, CostoPorCaja = 400m, TotalPartida = 400m, Observacion = Note("") });
+            compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 24, Cajas = 2, UnidadEmpaque = 12, CostoPorUnidad = 25m, CostoPorCaja = 300m, TotalPartida = 600m, Observacion = Samples.Note("") });
+            compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 12, Cajas = 1, UnidadEmpaque = 12, CostoPorUnidad = 33.33m, CostoPorCaja = 400m, TotalPartida = 400m, Observacion = Samples.Note("") });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteCompra().build(compra, Config(), path));
+            Assert.True(new PdfReporteCompra().build(compra, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Compra: C-880", text);
@@ -95,15 +77,15 @@ namespace Report.Tests.Pdf
         {
             AltaCompraDevolucionSae devolucion = new AltaCompraDevolucionSae
             {
-                FolioDevolucion = "DV-41", Proveedor = Supplier(), ReferenciaProveedor = "NC-3",
+                FolioDevolucion = "DV-41", Proveedor = Samples.Supplier(), ReferenciaProveedor = "NC-3",
                 FechaDoc = new DateTime(2026, 4, 1), FechaRec = new DateTime(2026, 4, 2),
                 Subtotal = 250m, TotalIva = 40m, Importe = 290m
             };
-            devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 5, TotalPartida = 125m, Observacion = Note("") });
-            devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 5, TotalPartida = 125m, Observacion = Note("") });
+            devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 5, TotalPartida = 125m, Observacion = Samples.Note("") });
+            devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 5, TotalPartida = 125m, Observacion = Samples.Note("") });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteCompraDevolucion().build(devolucion, Config(), path));
+            Assert.True(new PdfReporteCompraDevolucion().build(devolucion, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Devolucion DV-41", text);
@@ -118,12 +100,12 @@ namespace Report.Tests.Pdf
         {
             AltaOrdenCompraSae orden = new AltaOrdenCompraSae
             {
-                Folio = "OC-55", Proveedor = Supplier(), ReferenciaProveedor = "COT-9",
+                Folio = "OC-55", Proveedor = Samples.Supplier(), ReferenciaProveedor = "COT-9",
                 FechaDoc = new DateTime(2026, 5, 1), FechaRec = new DateTime(2026, 5, 8),
                 Subtotal = 500m, TotalIva = 80m, Importe = 580m
             };
-            orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 10, PXR = 4, TotalPartida = 250m, Observacion = Note("") });
-            orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 10, PXR = 0, TotalPartida = 250m, Observacion = Note("") });
+            orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 10, PXR = 4, TotalPartida = 250m, Observacion = Samples.Note("") });
+            orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 10, PXR = 0, TotalPartida = 250m, Observacion = Samples.Note("") });
             return orden;
         }
 
@@ -132,7 +114,7 @@ namespace Report.Tests.Pdf
         {
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteOrdenCompra().build(OrdenSae(), Config(), path));
+            Assert.True(new PdfReporteOrdenCompra().build(OrdenSae(), Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Orden OC-55", text);
@@ -148,7 +130,7 @@ namespace Report.Tests.Pdf
         {
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteOrdenCompra().build(OrdenSae(), Config(), path, imprimirTodas: false));
+            Assert.True(new PdfReporteOrdenCompra().build(OrdenSae(), Samples.Config(), path, imprimirTodas: false));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("750100", text);
@@ -163,11 +145,11 @@ namespace Report.Tests.Pdf
                 Folio = "COT-210", SuPedido = "PED-4", ClienteSae = Customer(), Fecha = new DateTime(2026, 6, 1), Entrega = new DateTime(2026, 6, 3),
                 Subtotal = 100m, TotalIva = 16m, Importe = 116m
             };
-            cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750100", Descripcion = "Arroz", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Observacion = Note("") });
-            cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Observacion = Note("") });
+            cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750100", Descripcion = "Arroz", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Observacion = Samples.Note("") });
+            cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Observacion = Samples.Note("") });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteCotizacion().build(cotizacion, Config(), path));
+            Assert.True(new PdfReporteCotizacion().build(cotizacion, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("COT-210", text);
@@ -186,11 +168,11 @@ namespace Report.Tests.Pdf
                 Folio = "DEV-12", ClienteSae = Customer(), Fecha = new DateTime(2026, 6, 1), Entrega = new DateTime(2026, 6, 1),
                 Subtotal = 200m, TotalIva = 32m, Importe = 232m, ImporteCosto = 150m
             };
-            devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750100", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 18m, TotalPartidaCosto = 72m, Observacion = Note("") });
-            devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 19.5m, TotalPartidaCosto = 78m, Observacion = Note("") });
+            devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750100", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 18m, TotalPartidaCosto = 72m, Observacion = Samples.Note("") });
+            devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 19.5m, TotalPartidaCosto = 78m, Observacion = Samples.Note("") });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteDevolucion().build(devolucion, Config(), path));
+            Assert.True(new PdfReporteDevolucion().build(devolucion, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("DEV-12", text);
@@ -207,13 +189,13 @@ namespace Report.Tests.Pdf
             AltaFacturaSae factura = new AltaFacturaSae
             {
                 Folio = "A-1024", SuPedido = "P-77", ClienteSae = Customer(), Fecha = new DateTime(2026, 12, 1), Entrega = new DateTime(2026, 12, 3),
-                Subtotal = 350m, TotalIva = 56m, Importe = 406m, Observacion = Note("Entregar temprano")
+                Subtotal = 350m, TotalIva = 56m, Importe = 406m, Observacion = Samples.Note("Entregar temprano")
             };
-            factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750100", Descripcion = "Arroz", Unidad = "PZA", Cantidad = 10, PrecioUnitario = 25m, TotalPartida = 250m, Observacion = Note("") });
-            factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Observacion = Note("") });
+            factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750100", Descripcion = "Arroz", Unidad = "PZA", Cantidad = 10, PrecioUnitario = 25m, TotalPartida = 250m, Observacion = Samples.Note("") });
+            factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Observacion = Samples.Note("") });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteFactura().build(factura, Config(), path));
+            Assert.True(new PdfReporteFactura().build(factura, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Factura A-1024", text);
@@ -233,11 +215,11 @@ namespace Report.Tests.Pdf
                 Folio = "R-66", ClienteSae = Customer(), Fecha = new DateTime(2026, 7, 1), Entrega = new DateTime(2026, 7, 2),
                 Subtotal = 75m, TotalIva = 12m, Importe = 87m, ImporteCosto = 60m
             };
-            remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750100", Unidad = "PZA", Cantidad = 1, PrecioUnitario = 25m, TotalPartida = 25m, Costo = 20m, TotalPartidaCosto = 20m, Observacion = Note("") });
-            remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Costo = 20m, TotalPartidaCosto = 40m, Observacion = Note("") });
+            remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750100", Unidad = "PZA", Cantidad = 1, PrecioUnitario = 25m, TotalPartida = 25m, Costo = 20m, TotalPartidaCosto = 20m, Observacion = Samples.Note("") });
+            remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Costo = 20m, TotalPartidaCosto = 40m, Observacion = Samples.Note("") });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteRemision().build(remision, Config(), path));
+            Assert.True(new PdfReporteRemision().build(remision, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("R-66", text);
@@ -248,25 +230,12 @@ namespace Report.Tests.Pdf
             Assert.Contains(Words(87m), text);
         }
 
-        internal static OrdenCompra Orden()
-        {
-            OrdenCompra orden = new OrdenCompra
-            {
-                Folio = 3051, ClaveProveedor = "PRV-7", RefProveedor = "COT-9", Proveedor = Supplier(),
-                FechaElaboracion = new DateTime(2026, 8, 1), FechaRecepcion = new DateTime(2026, 8, 5),
-                Subtotal = 1000m, TotalDescuento = 100m, TotalIva = 144m, TotalIeps = 6m, Observacion = Note("Surtir completo")
-            };
-            orden.Productos.Add(new ProductoOrdenCompra { Clave = "750100", Descripcion = "Arroz", Cantidad = 24, UnidadEmpaque = 12, CostoPorUnidad = 25f, Subtotal = 600m, ClaveCategoriaProveedor = "AR-1" });
-            orden.Productos.Add(new ProductoOrdenCompra { Clave = "750200", Descripcion = "Frijol", Cantidad = 16, UnidadEmpaque = 8, CostoPorUnidad = 25f, Subtotal = 400m, ClaveCategoriaProveedor = "FR-2" });
-            return orden;
-        }
-
         [Fact]
         public void OrdenCompra_PrintsSupplierProductsAndCalculatedTotal()
         {
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfOrdenCompra().build(Orden(), Config(), path));
+            Assert.True(new PdfOrdenCompra().build(Samples.Orden(), Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Orden de compra 3051", text);
@@ -286,7 +255,7 @@ namespace Report.Tests.Pdf
             reparticion.Partidas.Add(new AltaReparticionMercancia_Producto { Producto = "750200", Descripcion = "Frijol", LineaProducto = "ABA", Proveedor1 = "PRV-7", UnidadEmpaque = 6, CantidadCM = 6, CantidadCMCJ = 1, CantidadCB = 0, CantidadCBCJ = 0, CantidadFM = 6, CantidadFMCJ = 1 });
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteReparticion().build(reparticion, Config(), path));
+            Assert.True(new PdfReporteReparticion().build(reparticion, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Repartición REP-8", text);
@@ -309,7 +278,7 @@ namespace Report.Tests.Pdf
             ALMACENES destino = new ALMACENES { CVE_ALM = 4, DESCR = "Sucursal Norte" };
             string path = TestFiles.NewPath(".pdf");
 
-            Assert.True(new PdfReporteTraspaso().build(traspaso, origen, destino, Config(), path));
+            Assert.True(new PdfReporteTraspaso().build(traspaso, origen, destino, Samples.Config(), path));
 
             string text = TestFiles.PdfText(path);
             Assert.Contains("Traspaso TR-19", text);

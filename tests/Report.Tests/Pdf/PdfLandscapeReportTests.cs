@@ -98,18 +98,7 @@ namespace Report.Tests.Pdf
         [Fact]
         public void Rvu_PrintsDepartmentsAreaTotalsAndStoreTotal()
         {
-            List<RvuArea> areas = new List<RvuArea>
-            {
-                new RvuArea { Departamentos = new List<RvuDepartamento>
-                {
-                    new RvuDepartamento { Minve = new Minve { Clave = "D01", Descripcion = "Abarrotes", Cto_vta = 600, Vta_neta = 1000, Cant = 50, Existencia = 25 } },
-                    new RvuDepartamento { Minve = new Minve { Clave = "D02", Descripcion = "Lacteos", Cto_vta = 300, Vta_neta = 400, Cant = 20, Existencia = 10 } }
-                } },
-                new RvuArea { Departamentos = new List<RvuDepartamento>
-                {
-                    new RvuDepartamento { Minve = new Minve { Clave = "D03", Descripcion = "Limpieza", Cto_vta = 100, Vta_neta = 200, Cant = 10, Existencia = 10 } }
-                } }
-            };
+            List<RvuArea> areas = Samples.RvuAreas();
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteRvu().build(path, areas, From, To, "Sucursal Centro"));
@@ -150,11 +139,7 @@ namespace Report.Tests.Pdf
         [Fact]
         public void CambioPrecio_PrintsEachPriceChange()
         {
-            List<ReporteCambioPrecio> cambios = new List<ReporteCambioPrecio>
-            {
-                new ReporteCambioPrecio { CLV_CP = "CP-9", FEC_CP = From, clv_Art = "750100", descr = "Arroz", prec_lista = 20m, precio1 = 25m, nuevo_p1 = 27.5m },
-                new ReporteCambioPrecio { CLV_CP = "CP-9", FEC_CP = From, clv_Art = "750200", descr = "Frijol", prec_lista = 22m, precio1 = 26m, nuevo_p1 = 28m }
-            };
+            List<ReporteCambioPrecio> cambios = Samples.Cambios();
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new ReporteCambioPrecioPdf().build(path, cambios, "Sucursal Centro"));
@@ -213,7 +198,7 @@ namespace Report.Tests.Pdf
         [Fact]
         public void DocumentsThatDoNotCatch_ThrowWhenThePathCannotBeWritten()
         {
-            Assert.Throws<DirectoryNotFoundException>(() => new PdfReporteFactura().build(new AltaFacturaSae(), PdfDocumentTests.Config(), TestFiles.UnwritablePath(".pdf")));
+            Assert.Throws<DirectoryNotFoundException>(() => new PdfReporteFactura().build(new AltaFacturaSae(), Samples.Config(), TestFiles.UnwritablePath(".pdf")));
         }
     }
 }

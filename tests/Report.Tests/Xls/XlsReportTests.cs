@@ -125,7 +125,7 @@ namespace Report.Tests.Xls
         {
             string path = TestFiles.NewPath(".xlsx");
 
-            Assert.True(new XlsOrdenCompra().build(PdfDocumentTests.Orden(), PdfDocumentTests.Config(), path));
+            Assert.True(new XlsOrdenCompra().build(Samples.Orden(), Samples.Config(), path));
 
             using (XLWorkbook workbook = new XLWorkbook(path))
             {
@@ -171,21 +171,12 @@ namespace Report.Tests.Xls
             }
         }
 
-        private static List<ReporteCambioPrecio> Cambios()
-        {
-            return new List<ReporteCambioPrecio>
-            {
-                new ReporteCambioPrecio { CLV_CP = "CP-9", FEC_CP = From, clv_Art = "750100", descr = "Arroz", prec_lista = 20m, precio1 = 25m, nuevo_p1 = 27.5m },
-                new ReporteCambioPrecio { CLV_CP = "CP-9", FEC_CP = From, clv_Art = "750200", descr = "Frijol", prec_lista = 22m, precio1 = 26m, nuevo_p1 = 28m }
-            };
-        }
-
         [Fact]
         public void CambioPrecio_WritesEachPriceChange()
         {
             string path = TestFiles.NewPath(".xlsx");
 
-            Assert.True(new XlsReporteCambioPrecio().build(Cambios(), path, "Sucursal Centro"));
+            Assert.True(new XlsReporteCambioPrecio().build(Samples.Cambios(), path, "Sucursal Centro"));
 
             using (XLWorkbook workbook = new XLWorkbook(path))
             {
@@ -298,18 +289,7 @@ namespace Report.Tests.Xls
         [Fact]
         public void Rvu_WritesDepartmentsAreaTotalsAndStoreTotal()
         {
-            List<RvuArea> areas = new List<RvuArea>
-            {
-                new RvuArea { Departamentos = new List<RvuDepartamento>
-                {
-                    new RvuDepartamento { Minve = new Minve { Clave = "D01", Descripcion = "Abarrotes", Cto_vta = 600, Vta_neta = 1000, Cant = 50, Existencia = 25 } },
-                    new RvuDepartamento { Minve = new Minve { Clave = "D02", Descripcion = "Lacteos", Cto_vta = 300, Vta_neta = 400, Cant = 20, Existencia = 10 } }
-                } },
-                new RvuArea { Departamentos = new List<RvuDepartamento>
-                {
-                    new RvuDepartamento { Minve = new Minve { Clave = "D03", Descripcion = "Limpieza", Cto_vta = 100, Vta_neta = 200, Cant = 10, Existencia = 10 } }
-                } }
-            };
+            List<RvuArea> areas = Samples.RvuAreas();
             string path = TestFiles.NewPath(".xlsx");
 
             Assert.True(new XlsReporteRvu().build("Sucursal Centro", areas, From, To, path));
@@ -380,7 +360,7 @@ namespace Report.Tests.Xls
         [Fact]
         public void ReportsWhoseFolderDoesNotExist_ReturnFalse()
         {
-            Assert.False(new XlsReporteCambioPrecio().build(Cambios(), TestFiles.UnwritablePath(".xlsx"), "Sucursal Centro"));
+            Assert.False(new XlsReporteCambioPrecio().build(Samples.Cambios(), TestFiles.UnwritablePath(".xlsx"), "Sucursal Centro"));
         }
     }
 }
