@@ -16,9 +16,21 @@ namespace Report.Tests.Pdf
     /// </summary>
     public class PdfDocumentTests
     {
-        private static string Words(decimal amount)
+        /// <summary>
+        /// Reads the document back and checks what every document prints: its heading with the
+        /// folio, the customer or supplier, both lines' product keys, the total and its amount in
+        /// words. Returns the text for the document's own checks.
+        /// </summary>
+        private static string AssertDocument(string path, string heading, string party, decimal total)
         {
-            return new ConvertNumberToLetter().parse((double)amount);
+            string text = TestFiles.PdfText(path);
+            Assert.Contains(heading, text);
+            Assert.Contains(party, text);
+            Assert.Contains("750100", text);
+            Assert.Contains("750200", text);
+            Assert.Contains(total.ToString("N2"), text);
+            Assert.Contains(new ConvertNumberToLetter().parse((double)total), text);
+            return text;
         }
 
         private static ClienteSae Customer()
@@ -60,16 +72,10 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteCompra().build(compra, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("Compra: C-880", text);
+            string text = AssertDocument(path, "Compra: C-880", "Granos del Bajio", 1160m);
             Assert.Contains("Orden:", text);
             Assert.Contains("OC-12", text);
-            Assert.Contains("Granos del Bajio", text);
             Assert.Contains("Dias de credito: 30", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(1160m.ToString("N2"), text);
-            Assert.Contains(Words(1160m), text);
         }
 
         [Fact]
@@ -87,13 +93,7 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteCompraDevolucion().build(devolucion, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("Devolucion DV-41", text);
-            Assert.Contains("Granos del Bajio", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(290m.ToString("N2"), text);
-            Assert.Contains(Words(290m), text);
+            AssertDocument(path, "Devolucion DV-41", "Granos del Bajio", 290m);
         }
 
         private static AltaOrdenCompraSae OrdenSae()
@@ -116,13 +116,7 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteOrdenCompra().build(OrdenSae(), Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("Orden OC-55", text);
-            Assert.Contains("Granos del Bajio", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(580m.ToString("N2"), text);
-            Assert.Contains(Words(580m), text);
+            AssertDocument(path, "Orden OC-55", "Granos del Bajio", 580m);
         }
 
         [Fact]
@@ -151,13 +145,7 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteCotizacion().build(cotizacion, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("COT-210", text);
-            Assert.Contains("Tienda La Esquina", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(116m.ToString("N2"), text);
-            Assert.Contains(Words(116m), text);
+            AssertDocument(path, "COT-210", "Tienda La Esquina", 116m);
         }
 
         [Fact]
@@ -174,13 +162,7 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteDevolucion().build(devolucion, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("DEV-12", text);
-            Assert.Contains("Tienda La Esquina", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(232m.ToString("N2"), text);
-            Assert.Contains(Words(232m), text);
+            AssertDocument(path, "DEV-12", "Tienda La Esquina", 232m);
         }
 
         [Fact]
@@ -197,14 +179,8 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteFactura().build(factura, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("Factura A-1024", text);
-            Assert.Contains("Tienda La Esquina", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
+            string text = AssertDocument(path, "Factura A-1024", "Tienda La Esquina", 406m);
             Assert.Contains("Entregar temprano", text);
-            Assert.Contains(406m.ToString("N2"), text);
-            Assert.Contains(Words(406m), text);
         }
 
         [Fact]
@@ -221,13 +197,7 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteRemision().build(remision, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("R-66", text);
-            Assert.Contains("Tienda La Esquina", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(87m.ToString("N2"), text);
-            Assert.Contains(Words(87m), text);
+            AssertDocument(path, "R-66", "Tienda La Esquina", 87m);
         }
 
         [Fact]
@@ -237,14 +207,8 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfOrdenCompra().build(Samples.Orden(), Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("Orden de compra 3051", text);
-            Assert.Contains("Granos del Bajio", text);
+            string text = AssertDocument(path, "Orden de compra 3051", "Granos del Bajio", 1050m);
             Assert.Contains("Hidalgo 5", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(1050m.ToString("N2"), text);
-            Assert.Contains(Words(1050m), text);
         }
 
         [Fact]
@@ -280,14 +244,8 @@ namespace Report.Tests.Pdf
 
             Assert.True(new PdfReporteTraspaso().build(traspaso, origen, destino, Samples.Config(), path));
 
-            string text = TestFiles.PdfText(path);
-            Assert.Contains("Traspaso TR-19", text);
-            Assert.Contains("A. Origen: Bodega Central", text);
+            string text = AssertDocument(path, "Traspaso TR-19", "A. Origen: Bodega Central", 420m);
             Assert.Contains("A. Destino: Sucursal Norte", text);
-            Assert.Contains("750100", text);
-            Assert.Contains("750200", text);
-            Assert.Contains(420m.ToString("N2"), text);
-            Assert.Contains(Words(420m), text);
         }
     }
 }
