@@ -151,7 +151,10 @@ namespace Report
             footerTemplate.EndText();
         }
 
-        /// <value>The report's name in the header; the landscape reports that reuse this event give their own.</value>
+        /// <value>
+        /// The report's name in the header; the landscape reports that reuse this event give their
+        /// own.
+        /// </value>
         protected virtual string NombreReporte => $"Reporte de Ventas y Utilidades por {Title}";
 
         /// <value>String that will be shown in the header</value>

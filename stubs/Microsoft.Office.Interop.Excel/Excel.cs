@@ -185,7 +185,10 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Every cell of the sheet; index it with [row, column] for one cell.</summary>
         public Range Cells => new Range(Sheet.Range(1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber));
 
-        /// <summary>The range between two corners, each an A1 address or a Range; one corner gives that cell.</summary>
+        /// <summary>
+        /// The range between two corners, each an A1 address or a Range; one corner gives that
+        /// cell.
+        /// </summary>
         public Range get_Range(object Cell1, object Cell2 = null)
         {
             IXLRange first = corner(Cell1);
