@@ -249,9 +249,7 @@ namespace Report.Compras
                 PdfPCell datagridProducto = new PdfPCell(new Phrase(new Chunk(producto.Producto, normal)));
                 datagridProducto.Border = PdfPCell.NO_BORDER;
                 datagridProducto.Colspan = 2;
-                // Observacion is dereferenced with no null check, so a line item without it throws
-                // and aborts the whole report.
-                PdfPCell datagridDescripcion = new PdfPCell(new Phrase(new Chunk(producto.Descripcion + ". " + producto.Observacion.Content, normal)));
+                PdfPCell datagridDescripcion = new PdfPCell(new Phrase(new Chunk(producto.Descripcion + ". " + producto.Observacion?.Content, normal)));
                 datagridDescripcion.Colspan = 4;
                 datagridDescripcion.Border = PdfPCell.NO_BORDER; 
 

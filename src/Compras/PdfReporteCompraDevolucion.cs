@@ -247,9 +247,7 @@ namespace Report.Compras
                 clave = new PdfPCell(new Phrase(new Chunk(item.Producto, font)));
                 clave.Border = 0;
                 clave.Colspan = 2;
-                // Throws if Observacion is null on any line; the footer guards this case but this
-                // line does not.
-                descripcion = new PdfPCell(new Phrase(new Chunk(item.Descripcion + ". " + item.Observacion.Content, font)));
+                descripcion = new PdfPCell(new Phrase(new Chunk(item.Descripcion + ". " + item.Observacion?.Content, font)));
                 descripcion.Colspan = 4;
                 descripcion.Border = 0;
 

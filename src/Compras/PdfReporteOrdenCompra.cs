@@ -248,8 +248,7 @@ namespace Report.Compras
                 clave = new PdfPCell(new Phrase(new Chunk(item.Producto, font)));
                 clave.Border = 0;
                 clave.Colspan = 2;
-                // Observacion must not be null on any printed line, or this throws.
-                descripcion = new PdfPCell(new Phrase(new Chunk(item.Descripcion + ". " + item.Observacion.Content, font)));                
+                descripcion = new PdfPCell(new Phrase(new Chunk(item.Descripcion + ". " + item.Observacion?.Content, font)));                
                 descripcion.Colspan = 4;
                 descripcion.Border = 0;
 

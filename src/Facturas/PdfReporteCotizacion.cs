@@ -254,7 +254,7 @@ namespace Report.Facturas
 
                 // The description and the item note are joined with ". ", so a row with an empty
                 // note still ends with the separator.
-                cellDesc = new PdfPCell(new Phrase(new Chunk(partida.Descripcion + ". " + partida.Observacion.Content, font)));
+                cellDesc = new PdfPCell(new Phrase(new Chunk(partida.Descripcion + ". " + partida.Observacion?.Content, font)));
                 cellDesc.Colspan = 4;
                 cellDesc.Border = 0;
 

@@ -269,7 +269,7 @@ namespace Report.Facturas
 
                 // The description and the note are joined with ". ", and the separator appears
                 // even when the note is empty.
-                cellDesc = new PdfPCell(new Phrase(new Chunk(partida.Descripcion + ". " + partida.Observacion.Content, font)));
+                cellDesc = new PdfPCell(new Phrase(new Chunk(partida.Descripcion + ". " + partida.Observacion?.Content, font)));
                 cellDesc.Colspan = 4;
                 cellDesc.Border = 0;
 

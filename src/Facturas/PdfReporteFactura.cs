@@ -242,7 +242,7 @@ namespace Report.Facturas
                 celda1.Colspan = 2;
 
                 // The description cell joins the text and the line's note with ". ".
-                celda2 = new PdfPCell(new Phrase(new Chunk(p.Descripcion + ". " + p.Observacion.Content, fontnor)));
+                celda2 = new PdfPCell(new Phrase(new Chunk(p.Descripcion + ". " + p.Observacion?.Content, fontnor)));
                 celda2.Colspan = 4;
                 celda2.Border = 0;
 

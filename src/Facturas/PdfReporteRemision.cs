@@ -256,7 +256,7 @@ namespace Report.Facturas
                 celda1.Colspan = 2;
 
                 // The note is appended to the description after ". ".
-                celda2 = new PdfPCell(new Phrase(new Chunk(p.Descripcion + ". " + p.Observacion.Content, fontnor)));
+                celda2 = new PdfPCell(new Phrase(new Chunk(p.Descripcion + ". " + p.Observacion?.Content, fontnor)));
                 celda2.Colspan = 4;
                 celda2.Border = 0;
 

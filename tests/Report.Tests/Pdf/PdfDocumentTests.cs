@@ -67,7 +67,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 1000m, TotalIva = 160m, Importe = 1160m, Observacion = Samples.Note("Pago a 30 dias")
             };
             compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 24, Cajas = 2, UnidadEmpaque = 12, CostoPorUnidad = 25m, CostoPorCaja = 300m, TotalPartida = 600m, Observacion = Samples.Note("") });
-            compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 12, Cajas = 1, UnidadEmpaque = 12, CostoPorUnidad = 33.33m, CostoPorCaja = 400m, TotalPartida = 400m, Observacion = Samples.Note("") });
+            compra.Partidas.Add(new AltaCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 12, Cajas = 1, UnidadEmpaque = 12, CostoPorUnidad = 33.33m, CostoPorCaja = 400m, TotalPartida = 400m });
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteCompra().build(compra, Samples.Config(), path));
@@ -88,7 +88,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 250m, TotalIva = 40m, Importe = 290m
             };
             devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 5, TotalPartida = 125m, Observacion = Samples.Note("") });
-            devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 5, TotalPartida = 125m, Observacion = Samples.Note("") });
+            devolucion.Partidas.Add(new AltaCompraDevolucionSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 5, TotalPartida = 125m });
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteCompraDevolucion().build(devolucion, Samples.Config(), path));
@@ -105,7 +105,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 500m, TotalIva = 80m, Importe = 580m
             };
             orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750100", Descripcion = "Arroz", Cantidad = 10, PXR = 4, TotalPartida = 250m, Observacion = Samples.Note("") });
-            orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 10, PXR = 0, TotalPartida = 250m, Observacion = Samples.Note("") });
+            orden.Partidas.Add(new AltaOrdenCompraSae_Partida { Producto = "750200", Descripcion = "Frijol", Cantidad = 10, PXR = 0, TotalPartida = 250m });
             return orden;
         }
 
@@ -140,7 +140,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 100m, TotalIva = 16m, Importe = 116m
             };
             cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750100", Descripcion = "Arroz", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Observacion = Samples.Note("") });
-            cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Observacion = Samples.Note("") });
+            cotizacion.Partidas.Add(new AltaCotizacionSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m });
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteCotizacion().build(cotizacion, Samples.Config(), path));
@@ -157,7 +157,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 200m, TotalIva = 32m, Importe = 232m, ImporteCosto = 150m
             };
             devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750100", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 18m, TotalPartidaCosto = 72m, Observacion = Samples.Note("") });
-            devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 19.5m, TotalPartidaCosto = 78m, Observacion = Samples.Note("") });
+            devolucion.Partidas.Add(new AltaFacturaDevolucionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Costo = 19.5m, TotalPartidaCosto = 78m });
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteDevolucion().build(devolucion, Samples.Config(), path));
@@ -174,7 +174,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 350m, TotalIva = 56m, Importe = 406m, Observacion = Samples.Note("Entregar temprano")
             };
             factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750100", Descripcion = "Arroz", Unidad = "PZA", Cantidad = 10, PrecioUnitario = 25m, TotalPartida = 250m, Observacion = Samples.Note("") });
-            factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m, Observacion = Samples.Note("") });
+            factura.Partidas.Add(new AltaFacturaSae_Partida { Producto = "750200", Descripcion = "Frijol", Unidad = "PZA", Cantidad = 4, PrecioUnitario = 25m, TotalPartida = 100m });
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteFactura().build(factura, Samples.Config(), path));
@@ -192,7 +192,7 @@ namespace Report.Tests.Pdf
                 Subtotal = 75m, TotalIva = 12m, Importe = 87m, ImporteCosto = 60m
             };
             remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750100", Unidad = "PZA", Cantidad = 1, PrecioUnitario = 25m, TotalPartida = 25m, Costo = 20m, TotalPartidaCosto = 20m, Observacion = Samples.Note("") });
-            remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Costo = 20m, TotalPartidaCosto = 40m, Observacion = Samples.Note("") });
+            remision.Partidas.Add(new AltaFacturaRemisionSae_Partida { Producto = "750200", Unidad = "PZA", Cantidad = 2, PrecioUnitario = 25m, TotalPartida = 50m, Costo = 20m, TotalPartidaCosto = 40m });
             string path = TestFiles.NewPath(".pdf");
 
             Assert.True(new PdfReporteRemision().build(remision, Samples.Config(), path));
