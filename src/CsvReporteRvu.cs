@@ -64,13 +64,13 @@ namespace Report
                     csvStream.Write(newline);
                     // The store total adds department values directly rather than area totals, so
                     // it follows the departments printed above.
-                    totalTiendaMinve.Cto_vta += area.Departamentos.Sum(dp => dp.Minve.Cto_vta);
-                    totalTiendaMinve.Cto_md += area.Departamentos.Sum(dp => dp.Minve.Cto_md);
-                    totalTiendaMinve.Cto_ci += area.Departamentos.Sum(dp => dp.Minve.Cto_ci);
-                    totalTiendaMinve.Cto_falt += area.Departamentos.Sum(dp => dp.Minve.Cto_falt);
-                    totalTiendaMinve.Vta_neta += area.Departamentos.Sum(dp => dp.Minve.Vta_neta);
-                    totalTiendaMinve.Cant += area.Departamentos.Sum(dp => dp.Minve.Cant);
-                    totalTiendaMinve.Existencia += area.Departamentos.Sum(dp => dp.Minve.Existencia);
+                    totalTiendaMinve.Cto_vta += area.Departamentos.Sum(dp => dp.Minve?.Cto_vta ?? 0);
+                    totalTiendaMinve.Cto_md += area.Departamentos.Sum(dp => dp.Minve?.Cto_md ?? 0);
+                    totalTiendaMinve.Cto_ci += area.Departamentos.Sum(dp => dp.Minve?.Cto_ci ?? 0);
+                    totalTiendaMinve.Cto_falt += area.Departamentos.Sum(dp => dp.Minve?.Cto_falt ?? 0);
+                    totalTiendaMinve.Vta_neta += area.Departamentos.Sum(dp => dp.Minve?.Vta_neta ?? 0);
+                    totalTiendaMinve.Cant += area.Departamentos.Sum(dp => dp.Minve?.Cant ?? 0);
+                    totalTiendaMinve.Existencia += area.Departamentos.Sum(dp => dp.Minve?.Existencia ?? 0);
                 }
                 // The store total row starts with the from and to columns like every other row.
                 csvStream.Write(from + ",");

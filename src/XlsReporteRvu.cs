@@ -114,13 +114,13 @@ namespace Report
                 // only these seven fields are accumulated. Other columns of the total row show
                 // whatever a new Minve holds for them. Example: one area with departments of
                 // Vta_neta 100 and 50 plus another with 30 gives 180.
-                total.Cto_vta += area.Departamentos.Sum(dp => dp.Minve.Cto_vta);
-                total.Cto_md += area.Departamentos.Sum(dp => dp.Minve.Cto_md);
-                total.Cto_ci += area.Departamentos.Sum(dp => dp.Minve.Cto_ci);
-                total.Cto_falt += area.Departamentos.Sum(dp => dp.Minve.Cto_falt);
-                total.Vta_neta += area.Departamentos.Sum(dp => dp.Minve.Vta_neta);
-                total.Cant += area.Departamentos.Sum(dp => dp.Minve.Cant);
-                total.Existencia += area.Departamentos.Sum(dp => dp.Minve.Existencia);
+                total.Cto_vta += area.Departamentos.Sum(dp => dp.Minve?.Cto_vta ?? 0);
+                total.Cto_md += area.Departamentos.Sum(dp => dp.Minve?.Cto_md ?? 0);
+                total.Cto_ci += area.Departamentos.Sum(dp => dp.Minve?.Cto_ci ?? 0);
+                total.Cto_falt += area.Departamentos.Sum(dp => dp.Minve?.Cto_falt ?? 0);
+                total.Vta_neta += area.Departamentos.Sum(dp => dp.Minve?.Vta_neta ?? 0);
+                total.Cant += area.Departamentos.Sum(dp => dp.Minve?.Cant ?? 0);
+                total.Existencia += area.Departamentos.Sum(dp => dp.Minve?.Existencia ?? 0);
             }
             // This is the last row, so no row++ follows.
             printMinve(total, from, to);

@@ -17,13 +17,13 @@ namespace Model.Entities
             Minve total = new Minve();
             total.Clave = "---";
             total.Descripcion = "TOTAL AREA";
-            total.Cto_vta = Departamentos.Sum(dp => dp.Minve.Cto_vta);
-            total.Cto_md = Departamentos.Sum(dp => dp.Minve.Cto_md);
-            total.Cto_ci = Departamentos.Sum(dp => dp.Minve.Cto_ci);
-            total.Cto_falt = Departamentos.Sum(dp => dp.Minve.Cto_falt);
-            total.Vta_neta = Departamentos.Sum(dp => dp.Minve.Vta_neta);
-            total.Cant = Departamentos.Sum(dp => dp.Minve.Cant);
-            total.Existencia = Departamentos.Sum(dp => dp.Minve.Existencia);
+            total.Cto_vta = Departamentos.Sum(dp => dp.Minve?.Cto_vta ?? 0);
+            total.Cto_md = Departamentos.Sum(dp => dp.Minve?.Cto_md ?? 0);
+            total.Cto_ci = Departamentos.Sum(dp => dp.Minve?.Cto_ci ?? 0);
+            total.Cto_falt = Departamentos.Sum(dp => dp.Minve?.Cto_falt ?? 0);
+            total.Vta_neta = Departamentos.Sum(dp => dp.Minve?.Vta_neta ?? 0);
+            total.Cant = Departamentos.Sum(dp => dp.Minve?.Cant ?? 0);
+            total.Existencia = Departamentos.Sum(dp => dp.Minve?.Existencia ?? 0);
             return total;
         }
     }

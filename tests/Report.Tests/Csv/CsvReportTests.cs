@@ -195,6 +195,20 @@ namespace Report.Tests.Csv
         }
 
         [Fact]
+        public void Rvu_LeavesADepartmentWithoutFiguresOutOfTheTotals()
+        {
+            List<RvuArea> areas = Samples.RvuAreas();
+            areas[1].Departamentos.Add(new RvuDepartamento());
+            string path = TestFiles.NewPath(".csv");
+
+            new CsvReporteRvu().build(areas, From, To, path);
+
+            string[][] rows = TestFiles.CsvRows(path);
+            Assert.Equal("100", Field(rows, 6, "Cto_vta"));
+            Assert.Equal("1000", Field(rows, 7, "Cto_vta"));
+        }
+
+        [Fact]
         public void Rvu_OfNoAreas_WritesOnlyTheStoreTotal()
         {
             string path = TestFiles.NewPath(".csv");

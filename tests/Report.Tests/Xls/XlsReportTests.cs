@@ -290,6 +290,7 @@ namespace Report.Tests.Xls
         public void Rvu_WritesDepartmentsAreaTotalsAndStoreTotal()
         {
             List<RvuArea> areas = Samples.RvuAreas();
+            areas[1].Departamentos.Add(new RvuDepartamento());
             string path = TestFiles.NewPath(".xlsx");
 
             Assert.True(new XlsReporteRvu().build("Sucursal Centro", areas, From, To, path));
@@ -304,10 +305,11 @@ namespace Report.Tests.Xls
                 Assert.Equal("TOTAL AREA", Text(sheet, "D8"));
                 Assert.Equal(900.0.ToString("N"), Text(sheet, "E8"));
                 Assert.Equal("D03", Text(sheet, "C9"));
-                Assert.Equal("TOTAL TIENDA", Text(sheet, "D11"));
-                Assert.Equal(1600.0.ToString("N"), Text(sheet, "J11"));
-                Assert.Equal(0.375.ToString("N"), Text(sheet, "L11"));
-                Assert.Equal(80.0.ToString("N"), Text(sheet, "R11"));
+                Assert.Equal("", Text(sheet, "C10"));
+                Assert.Equal("TOTAL TIENDA", Text(sheet, "D12"));
+                Assert.Equal(1600.0.ToString("N"), Text(sheet, "J12"));
+                Assert.Equal(0.375.ToString("N"), Text(sheet, "L12"));
+                Assert.Equal(80.0.ToString("N"), Text(sheet, "R12"));
             }
         }
 
