@@ -73,8 +73,8 @@ namespace Report
                 {
                     foreach (CompraPartida par in compra.Partidas)
                     {
-                        // Row fields are not comma-escaped, so a comma in any value, including the
-                        // description, shifts the columns after it.
+                        // Only DESCR_ART has its commas replaced by spaces; a comma in any other
+                        // value shifts the columns after it.
                         csvStream.Write(par.CVE_DOC + ", ");
                         csvStream.Write(par.NUM_PAR + ", ");
                         csvStream.Write(par.CVE_ART + ", ");
@@ -121,7 +121,7 @@ namespace Report
                         csvStream.Write(par.MTO_CUOTA + ",");
                         csvStream.Write(par.CVE_ESQ + ",");
                         // DESCR_ART ends the row with no separator, keeping the row at 43 fields.
-                        csvStream.Write(par.DESCR_ART);
+                        csvStream.Write(par.DESCR_ART?.Replace(',', ' '));
 
                         csvStream.Write(newline);
                     }

@@ -27,7 +27,7 @@ namespace Report.Tests.Csv
                 ENLAZADO = "O", TIP_DOC_E = "O", SERIE = "STAND.", ESCFD = "N", CONTADO = "N", BLOQ = "N", TIP_DOC_ANT = "", DOC_ANT = "", TIP_DOC_SIG = "",
                 DOC_SIG = "", FORMAENVIO = "I", FECHA_DOC = From, FECHAELAB = From, CAN_TOT = importe, IMPORTE = importe, FOLIO = 12
             };
-            compra.Partidas.Add(new CompraPartida { CVE_DOC = cveDoc, NUM_PAR = 1, CVE_ART = "750100", CANT = 24, PREC = 25, TOT_PARTIDA = 600, DESCR_ART = "Arroz" });
+            compra.Partidas.Add(new CompraPartida { CVE_DOC = cveDoc, NUM_PAR = 1, CVE_ART = "750100", CANT = 24, PREC = 25, TOT_PARTIDA = 600, DESCR_ART = "Arroz, grano largo" });
             compra.Partidas.Add(new CompraPartida { CVE_DOC = cveDoc, NUM_PAR = 2, CVE_ART = "750200", CANT = 12, PREC = 33.5, TOT_PARTIDA = 402, DESCR_ART = "Frijol" });
             return compra;
         }
@@ -75,7 +75,7 @@ namespace Report.Tests.Csv
             Assert.Equal("0000802", Field(rows, 4, "CVE_DOC"));
             Assert.Equal("750200", Field(rows, 4, "CVE_ART"));
             Assert.Equal(33.5.ToString(), Field(rows, 4, "PREC"));
-            Assert.Equal("Arroz", Field(rows, 1, "DESCR_ART"));
+            Assert.Equal("Arroz  grano largo", Field(rows, 1, "DESCR_ART"));
         }
 
         [Fact]
