@@ -44,7 +44,9 @@ namespace Report.Traspasos
                 
                 PdfContentByte cb = writer.DirectContent;
                 // Drawn after the table, at a fixed position 100 points from the bottom of the
-                // last page the table reached.
+                // last page, or of a new page when the table reaches down into that place.
+                if (writer.GetVerticalPosition(false) < page.GetBottom(100))
+                    doc.NewPage();
                 PdfPTable pdfVentasPorRubrosFooter = printTableFooter(traspasos);
                 // WriteSelectedRows needs an explicit TotalWidth to lay out the table.
                 pdfVentasPorRubrosFooter.TotalWidth = page.Width - 60f;

@@ -189,6 +189,22 @@ namespace Report.Tests.Pdf
         }
 
         [Fact]
+        public void ResumenTraspasos_PutsTheTotalsOnANewPageWhenTheTableReachesThem()
+        {
+            List<AltaTraspasoSae> traspasos = Enumerable.Range(1, 47).Select(i => Traspaso("TR-" + i, "Emitido", 10m)).ToList();
+            string path = TestFiles.NewPath(".pdf");
+
+            Assert.True(new PdfResumenTraspasosPorFecha().build(new ALMACENES(), new ALMACENES(), traspasos, "Sucursal Centro", path));
+
+            string[] pages = TestFiles.PdfPages(path);
+            Assert.Equal(2, pages.Length);
+            Assert.Contains("TR-47", pages[0]);
+            Assert.DoesNotContain("TR-", pages[1]);
+            Assert.Contains("Importe :" + 470m.ToString("C2"), pages[1]);
+            Assert.Contains("Pagina 2 de 2", pages[1]);
+        }
+
+        [Fact]
         public void ReportsThatCatch_ReturnFalseWhenThePathCannotBeWritten()
         {
             Assert.False(new PdfReporteRvu().build(TestFiles.UnwritablePath(".pdf"), new List<RvuArea>(), From, To, "Sucursal Centro"));
