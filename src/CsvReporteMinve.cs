@@ -89,9 +89,8 @@ namespace Report
                     csvStream.Write(minve.Cant_md + ",");
 
                     csvStream.Write(minve.Ult_costo + ",");
-                    // This last field keeps a trailing comma, so each data row has 26 fields
-                    // against 25 header columns.
-                    csvStream.Write(minve.Costo_prom + ",");
+                    // The last field, like the header's last column, has no trailing comma.
+                    csvStream.Write(minve.Costo_prom);
 
                     csvStream.Write(newline);
                 }

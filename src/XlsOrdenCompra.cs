@@ -87,10 +87,8 @@ namespace Report
             xlsWriter.mergeCells("A8", "I8");
             xlsWriter.mergeCells("J8", "N8");
 
-            // Proveedor is dereferenced without a null check here, so a null supplier throws and
-            // build returns false, even though the lines below use ?. on it.
-            xlsWriter.writeTextInCell("A4", string.Format("Proveedor: {0}", orden.Proveedor.Nombre));
-            xlsWriter.writeTextInCell("J4", string.Format("{0}", orden.Proveedor.Clave));
+            xlsWriter.writeTextInCell("A4", string.Format("Proveedor: {0}", orden.Proveedor?.Nombre));
+            xlsWriter.writeTextInCell("J4", string.Format("{0}", orden.Proveedor?.Clave));
 
             xlsWriter.writeTextInCell("A5", string.Format("Direccion: {0}", orden.Proveedor?.Calle));
             xlsWriter.writeTextInCell("J5", string.Format("Fecha Elab: {0}", orden.FechaElaboracion));
