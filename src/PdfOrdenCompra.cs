@@ -92,7 +92,7 @@ namespace Report
             PdfPCell c13 = new PdfPCell(new Phrase(new Chunk(" :", fuente)));
             c13.Border = 0;
             c13.Colspan = 2;
-            c13.HorizontalAlignment = 2;
+            c13.HorizontalAlignment = Element.ALIGN_RIGHT;
             PdfPCell c14 = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", ordenCompra.Subtotal.ToString("N2")), fuente1)));
             c14.Border = 0;
             c14.Colspan = 8;
@@ -152,7 +152,7 @@ namespace Report
             PdfPCell c17 = new PdfPCell(new Phrase(new Chunk(":$", fuente)));
             c17.Border = 0;
             c17.Colspan = 2;
-            c17.HorizontalAlignment = 2;
+            c17.HorizontalAlignment = Element.ALIGN_RIGHT;
 
             c12 = new PdfPCell(new Phrase(new Chunk("Total", fuente)));
             c12.Border = 0;

@@ -59,7 +59,7 @@ namespace Report
             // 27. Changing a span means changing the count too.
             int columnCount = 27;
             PdfPTable tabla1 = new PdfPTable(columnCount);
-            tabla1.DefaultCell.HorizontalAlignment = 2;
+            tabla1.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
             Font bold = FontFactory.GetFont("Helvetica-Bold", 11);
             Font fuente1 = FontFactory.GetFont("Helvetica", 9);
             tabla1.AddCell(this.getCell("Departamento", 4, Element.ALIGN_LEFT, bold));

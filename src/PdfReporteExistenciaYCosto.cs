@@ -58,7 +58,7 @@ namespace Report
             // 41. Header and data spans must stay equal, or the rows misalign.
             int columnCount = 41;
             PdfPTable tabla1 = new PdfPTable(columnCount);
-            tabla1.DefaultCell.HorizontalAlignment = 2;
+            tabla1.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
             Font bold = FontFactory.GetFont("Helvetica-Bold", 11);
             Font fuente1 = FontFactory.GetFont("Helvetica", 9);
             tabla1.AddCell(this.getCell("Codigo", 4, Element.ALIGN_LEFT, bold));

@@ -60,7 +60,7 @@ namespace Report
             // 27 = 35.
             int columnCount = 35;
             PdfPTable tabla1 = new PdfPTable(columnCount);
-            tabla1.DefaultCell.HorizontalAlignment = 2;
+            tabla1.DefaultCell.HorizontalAlignment = Element.ALIGN_RIGHT;
             Font bold = FontFactory.GetFont("Helvetica-Bold", 11);
             // Data rows use 12-point text while the headers use 11-point bold, unlike the other
             // reports, which use 9-point rows.

@@ -109,11 +109,11 @@ namespace Report.Compras
                 cb.SetTextMatrix(document.PageSize.GetRight(200), document.PageSize.GetTop(90));
                 cb.EndText();
                 // 1 centres the company name. 0 left-aligns the other rows.
-                renglon1.HorizontalAlignment = 1;
-                renglon2.HorizontalAlignment = 0;
-                renglon3.HorizontalAlignment = 0;
-                renglon4.HorizontalAlignment = 0;
-                renglon5.HorizontalAlignment = 0;
+                renglon1.HorizontalAlignment = Element.ALIGN_CENTER;
+                renglon2.HorizontalAlignment = Element.ALIGN_LEFT;
+                renglon3.HorizontalAlignment = Element.ALIGN_LEFT;
+                renglon4.HorizontalAlignment = Element.ALIGN_LEFT;
+                renglon5.HorizontalAlignment = Element.ALIGN_LEFT;
                 renglon1.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
                 renglon2.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
                 renglon3.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;

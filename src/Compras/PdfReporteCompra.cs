@@ -106,7 +106,7 @@ namespace Report.Compras
             PdfPCell metadatasubtotal2 = new PdfPCell(new Phrase(new Chunk(" :", bold)));
             metadatasubtotal2.Border = PdfPCell.NO_BORDER;
             metadatasubtotal2.Colspan = 2;
-            metadatasubtotal2.HorizontalAlignment = 2; //0=Left, 1=Centre, 2=Right
+            metadatasubtotal2.HorizontalAlignment = Element.ALIGN_RIGHT;
 
             PdfPCell datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", cotizacion.Subtotal.ToString("N2")), normal)));
             datasubtotal.Border = PdfPCell.NO_BORDER;
@@ -178,7 +178,7 @@ namespace Report.Compras
             PdfPCell customHeader = new PdfPCell(new Phrase(new Chunk(":$", bold)));
             customHeader.Border = PdfPCell.NO_BORDER;
             customHeader.Colspan = 2;
-            customHeader.HorizontalAlignment = 2; //0=Left, 1=Centre, 2=Right
+            customHeader.HorizontalAlignment = Element.ALIGN_RIGHT;
 
             //total
             metadatasubtotal = new PdfPCell(new Phrase(new Chunk("Total", bold)));

@@ -119,18 +119,18 @@ namespace Report.Facturas
 
                 cb.EndText();
 
-                celda.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
-                celda0.HorizontalAlignment = 0; //0=Left, 1=Centre, 2=Right
-                celda1.HorizontalAlignment = 0; //0=Left, 1=Centre, 2=Right
-                celda2.HorizontalAlignment = 0; //0=Left, 1=Centre, 2=Right
-                celda3.HorizontalAlignment = 0; //0=Left, 1=Centre, 2=Right
+                celda.HorizontalAlignment = Element.ALIGN_CENTER;
+                celda0.HorizontalAlignment = Element.ALIGN_LEFT;
+                celda1.HorizontalAlignment = Element.ALIGN_LEFT;
+                celda2.HorizontalAlignment = Element.ALIGN_LEFT;
+                celda3.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 // Vertical alignment 5 is iText's Element.ALIGN_MIDDLE.
-                celda.VerticalAlignment = 5;
-                celda0.VerticalAlignment = 5;
-                celda1.VerticalAlignment = 5;
-                celda2.VerticalAlignment = 5;
-                celda3.VerticalAlignment = 5;
+                celda.VerticalAlignment = Element.ALIGN_MIDDLE;
+                celda0.VerticalAlignment = Element.ALIGN_MIDDLE;
+                celda1.VerticalAlignment = Element.ALIGN_MIDDLE;
+                celda2.VerticalAlignment = Element.ALIGN_MIDDLE;
+                celda3.VerticalAlignment = Element.ALIGN_MIDDLE;
 
                 celda.Border = 0;
                 celda0.Border = 0;
@@ -245,7 +245,7 @@ namespace Report.Facturas
                 // it has no effect here.
                 tabla1.TotalWidth = document.PageSize.Width - 80f;
                 tabla1.WidthPercentage = 90;
-                tabla1.HorizontalAlignment = 1;  //0=Left, 1=Center, 2=Right
+                tabla1.HorizontalAlignment = Element.ALIGN_CENTER;
                 // The table is drawn downward from 30 points below the top edge. The document's
                 // top margin must exceed the table height, or the body text will print over the
                 // header.
