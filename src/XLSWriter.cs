@@ -53,10 +53,8 @@ namespace Report
          **/
         public bool isAvailable()
         {
-            bool r;
             // Only checks that the Application reference exists.
-            r = xlApp != null;
-            return r;
+            return xlApp != null;
         }
 
         /***

@@ -147,7 +147,7 @@ namespace Report
 
                 // Boxes round up, so a partial box counts as a whole one. Example: 25 pieces at 12
                 // per box gives ceil(2.08) = 3.
-                var cantCajas = Math.Ceiling((double)producto.Cantidad / (double)unidadEmpaque);
+                var cantCajas = Math.Ceiling((double)producto.Cantidad / unidadEmpaque);
 
                 xlsWriter.writeTextInCell("A" + row, producto.Cantidad.ToString("N2"));
                 xlsWriter.writeTextInCell("B" + row, cantCajas.ToString("N2"));

@@ -89,7 +89,7 @@ namespace Report.Facturas
             cellSpacLast.Border = 0;
             // A 0.5pt bottom rule spanning all 30 columns separates the totals from the item
             // table.
-            cellSpacLast.BorderWidthBottom = ((float)0.5);
+            cellSpacLast.BorderWidthBottom = 0.5f;
             cellSpacLast.BorderColorBottom = BaseColor.BLACK;
             cellSpacLast.Colspan = 30;
 
@@ -229,7 +229,7 @@ namespace Report.Facturas
             PdfPCell cellSpac = new PdfPCell(new Phrase(" ", fontSpacing));
             cellSpac.Colspan = columns;
             cellSpac.Border = 0;
-            cellSpac.BorderWidthBottom = ((float)0.5);
+            cellSpac.BorderWidthBottom = 0.5f;
             cellSpac.BorderColorBottom = BaseColor.BLACK;
 
             tabla.AddCell(cellSpac);

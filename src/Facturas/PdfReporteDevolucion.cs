@@ -88,7 +88,7 @@ namespace Report.Facturas
 
             PdfPCell cellSpacLast = new PdfPCell(new Phrase((new Chunk("", fontSpacing))));
             cellSpacLast.Border = 0;
-            cellSpacLast.BorderWidthBottom = ((float)0.5);
+            cellSpacLast.BorderWidthBottom = 0.5f;
             cellSpacLast.BorderColorBottom = BaseColor.BLACK;
             cellSpacLast.Colspan = 30;
 
@@ -242,7 +242,7 @@ namespace Report.Facturas
             PdfPCell cellSpac = new PdfPCell(new Phrase(" ", fontSpacing));
             cellSpac.Colspan = columns;
             cellSpac.Border = 0;
-            cellSpac.BorderWidthBottom = ((float)0.5);
+            cellSpac.BorderWidthBottom = 0.5f;
             cellSpac.BorderColorBottom = BaseColor.BLACK;
 
             tabla.AddCell(cellSpac);
