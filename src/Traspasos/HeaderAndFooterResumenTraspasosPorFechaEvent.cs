@@ -66,7 +66,7 @@ namespace Report.Traspasos
 
             base.OnEndPage(writer, document);
 
-            iTextSharp.text.Font boldTableFont = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
+            iTextSharp.text.Font FontNormal = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
 
             iTextSharp.text.Font FontTitulo = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
 
@@ -79,9 +79,9 @@ namespace Report.Traspasos
 
             Phrase fecha = new Phrase(DateTime.Today.ToShortDateString(), FontTitulo);
 
-            Phrase Porte = new Phrase("Almacen Origen: (" + AlmacenOrigen.CVE_ALM + "-" + AlmacenOrigen.DESCR + ")", boldTableFont);
+            Phrase origen = new Phrase("Almacen Origen: (" + AlmacenOrigen.CVE_ALM + "-" + AlmacenOrigen.DESCR + ")", FontNormal);
 
-            Phrase Vendedor = new Phrase("Almacen Destino: (" + AlmacenDestino.CVE_ALM + "-" + AlmacenDestino.DESCR + ")", boldTableFont);
+            Phrase destino = new Phrase("Almacen Destino: (" + AlmacenDestino.CVE_ALM + "-" + AlmacenDestino.DESCR + ")", FontNormal);
 
             PdfPTable HeaderTable = new PdfPTable(3);
 
@@ -91,15 +91,15 @@ namespace Report.Traspasos
 
             PdfPCell cellfecha = new PdfPCell(fecha);
 
-            PdfPCell cellPorte = new PdfPCell(Porte);
+            PdfPCell cellOrigen = new PdfPCell(origen);
 
-            cellPorte.Colspan = 2;
+            cellOrigen.Colspan = 2;
 
             // The total is not known yet, so the text stops at "de " and the number comes from
             // footerTemplate.
             String text = "Pagina " + writer.PageNumber + " de ";
 
-            PdfPCell cellvendedor = new PdfPCell(Vendedor);
+            PdfPCell cellDestino = new PdfPCell(destino);
 
             cb.BeginText();
             cb.SetFontAndSize(bf, 12);
@@ -124,26 +124,26 @@ namespace Report.Traspasos
             cellheader.HorizontalAlignment = Element.ALIGN_LEFT;
             celltitulo.HorizontalAlignment = Element.ALIGN_CENTER;
             cellfecha.HorizontalAlignment = Element.ALIGN_RIGHT;
-            cellPorte.HorizontalAlignment = Element.ALIGN_LEFT;
-            cellvendedor.HorizontalAlignment = Element.ALIGN_RIGHT;
+            cellOrigen.HorizontalAlignment = Element.ALIGN_LEFT;
+            cellDestino.HorizontalAlignment = Element.ALIGN_RIGHT;
 
             cellheader.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
             celltitulo.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
             cellfecha.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-            cellPorte.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-            cellvendedor.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
+            cellOrigen.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
+            cellDestino.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
 
             cellheader.Border = 0;
             celltitulo.Border = 0;
             cellfecha.Border = 0;
-            cellPorte.Border = 0;
-            cellvendedor.Border = 0;
+            cellOrigen.Border = 0;
+            cellDestino.Border = 0;
 
             HeaderTable.AddCell(cellheader);
             HeaderTable.AddCell(celltitulo);
             HeaderTable.AddCell(cellfecha);
-            HeaderTable.AddCell(cellPorte);
-            HeaderTable.AddCell(cellvendedor);
+            HeaderTable.AddCell(cellOrigen);
+            HeaderTable.AddCell(cellDestino);
 
             // TotalWidth is required by WriteSelectedRows: the page width minus 40 points on each
             // side, matching the x of 40 used below.

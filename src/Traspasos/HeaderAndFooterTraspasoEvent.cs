@@ -75,7 +75,7 @@ namespace Report.Traspasos
                 base.OnEndPage(writer, document);
 
 
-                iTextSharp.text.Font boldTableFont = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
+                iTextSharp.text.Font FontNormal = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
 
                 iTextSharp.text.Font FontTitulo = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
 
@@ -83,17 +83,17 @@ namespace Report.Traspasos
 
                 // A 3-point white font keeps this spacer row almost invisible; only its bottom
                 // border shows, as a thin rule under the address block.
-                iTextSharp.text.Font FontNotas = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 3, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.WHITE);
+                iTextSharp.text.Font FontLinea = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 3, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.WHITE);
 
                 Phrase titulo = new Phrase($"{config.DatosEmpresa?.Nombre}", FontRep);
 
-                Phrase ordenCompra = new Phrase($"{config.DatosEmpresa?.Calle} {config.DatosEmpresa?.Colonia}", boldTableFont);
+                Phrase direccion = new Phrase($"{config.DatosEmpresa?.Calle} {config.DatosEmpresa?.Colonia}", FontNormal);
 
-                Phrase fecha = new Phrase($"Traspaso {traspaso.FolioDocumento}", boldTableFont);
+                Phrase folio = new Phrase($"Traspaso {traspaso.FolioDocumento}", FontNormal);
 
-                Phrase Sucursal = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", boldTableFont);
+                Phrase localidad = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", FontNormal);
 
-                Phrase Copia = new Phrase("C O P I A: ", boldTableFont);
+                Phrase Copia = new Phrase("C O P I A: ", FontNormal);
 
                 // Every row must add up to 7 columns: 7 for the title, then 5+2, 5+2, 7 for the
                 // rule, and 1+4+2 for each of the next rows. A row that comes up short is never
@@ -102,34 +102,34 @@ namespace Report.Traspasos
 
                 // This cell is added only after the address rows, so the rule sits between the
                 // address block and the type, date and warehouse rows.
-                PdfPCell cellnotas = new PdfPCell(new Phrase(" ", FontNotas));
+                PdfPCell cellLinea = new PdfPCell(new Phrase(" ", FontLinea));
 
-                cellnotas.Colspan = 7;
+                cellLinea.Colspan = 7;
 
-                cellnotas.Border = 0;
+                cellLinea.Border = 0;
 
-                cellnotas.BorderWidthBottom = .5f;
+                cellLinea.BorderWidthBottom = .5f;
 
-                cellnotas.BorderColorBottom = iTextSharp.text.BaseColor.BLACK;
+                cellLinea.BorderColorBottom = iTextSharp.text.BaseColor.BLACK;
 
                 PdfPCell cellTitulo = new PdfPCell(titulo);
 
                 cellTitulo.Colspan = 7;
 
-                PdfPCell cellFecha = new PdfPCell(ordenCompra);
+                PdfPCell cellDireccion = new PdfPCell(direccion);
 
-                cellFecha.Colspan = 5;
+                cellDireccion.Colspan = 5;
 
-                PdfPCell cellOrdenCompra = new PdfPCell(fecha);
+                PdfPCell cellFolio = new PdfPCell(folio);
 
-                cellOrdenCompra.Colspan = 2;
+                cellFolio.Colspan = 2;
 
-                PdfPCell cellSucursal = new PdfPCell(Sucursal);
+                PdfPCell cellLocalidad = new PdfPCell(localidad);
 
-                cellSucursal.Colspan = 5;
+                cellLocalidad.Colspan = 5;
 
-                PdfPCell cellImss = new PdfPCell(Copia);
-                cellImss.Colspan = 2;
+                PdfPCell cellCopia = new PdfPCell(Copia);
+                cellCopia.Colspan = 2;
 
                 // Sets a text position but shows nothing; removing it does not change the page
                 // output.
@@ -140,144 +140,144 @@ namespace Report.Traspasos
                 cb.EndText();
 
                 cellTitulo.HorizontalAlignment = Element.ALIGN_CENTER;
-                cellFecha.HorizontalAlignment = Element.ALIGN_LEFT;
-                cellOrdenCompra.HorizontalAlignment = Element.ALIGN_LEFT;
-                cellSucursal.HorizontalAlignment = Element.ALIGN_LEFT;
-                cellImss.HorizontalAlignment = Element.ALIGN_LEFT;
+                cellDireccion.HorizontalAlignment = Element.ALIGN_LEFT;
+                cellFolio.HorizontalAlignment = Element.ALIGN_LEFT;
+                cellLocalidad.HorizontalAlignment = Element.ALIGN_LEFT;
+                cellCopia.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 cellTitulo.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                cellFecha.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                cellOrdenCompra.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                cellSucursal.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                cellImss.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
+                cellDireccion.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
+                cellFolio.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
+                cellLocalidad.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
+                cellCopia.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
 
                 cellTitulo.Border = 0;
-                cellFecha.Border = 0;
-                cellOrdenCompra.Border = 0;
-                cellSucursal.Border = 0;
-                cellImss.Border = 0;
+                cellDireccion.Border = 0;
+                cellFolio.Border = 0;
+                cellLocalidad.Border = 0;
+                cellCopia.Border = 0;
 
                 HeaderTable.AddCell(cellTitulo);
-                HeaderTable.AddCell(cellFecha);
-                HeaderTable.AddCell(cellOrdenCompra);
-                HeaderTable.AddCell(cellSucursal);
-                HeaderTable.AddCell(cellImss);
-                HeaderTable.AddCell(cellnotas);
+                HeaderTable.AddCell(cellDireccion);
+                HeaderTable.AddCell(cellFolio);
+                HeaderTable.AddCell(cellLocalidad);
+                HeaderTable.AddCell(cellCopia);
+                HeaderTable.AddCell(cellLinea);
 
                 // The same glue chunk is reused in each first-column paragraph, which otherwise
                 // holds only empty strings, so that column stays blank.
                 Chunk glue = new Chunk(new VerticalPositionMark());
 
-                Paragraph PFechaImss = new Paragraph("");
+                Paragraph PTipo = new Paragraph("");
 
-                PFechaImss.Add(new Chunk(glue));
-                PFechaImss.Add("");
+                PTipo.Add(new Chunk(glue));
+                PTipo.Add("");
 
-                PdfPCell cellFechaImss = new PdfPCell(PFechaImss);
-                PdfPCell cellNumeroImss = new PdfPCell(new Phrase("", boldTableFont));
-                PdfPCell cellNombreImss = new PdfPCell(new Phrase($"Tipo: {traspaso.TipoDocumento}", boldTableFont));
+                PdfPCell cellTipoEtiqueta = new PdfPCell(PTipo);
+                PdfPCell cellTipoVacio = new PdfPCell(new Phrase("", FontNormal));
+                PdfPCell cellTipo = new PdfPCell(new Phrase($"Tipo: {traspaso.TipoDocumento}", FontNormal));
 
-                cellFechaImss.Border = 0;
-                cellFechaImss.Colspan = 1;
+                cellTipoEtiqueta.Border = 0;
+                cellTipoEtiqueta.Colspan = 1;
 
-                cellNumeroImss.Border = 0;
-                cellNumeroImss.Colspan = 4;
+                cellTipoVacio.Border = 0;
+                cellTipoVacio.Colspan = 4;
 
-                cellNombreImss.Border = 0;
-                cellNombreImss.Colspan = 2;
+                cellTipo.Border = 0;
+                cellTipo.Colspan = 2;
 
-                HeaderTable.AddCell(cellFechaImss);
-                HeaderTable.AddCell(cellNumeroImss);
-                HeaderTable.AddCell(cellNombreImss);
+                HeaderTable.AddCell(cellTipoEtiqueta);
+                HeaderTable.AddCell(cellTipoVacio);
+                HeaderTable.AddCell(cellTipo);
 
-                Paragraph CuentaImss = new Paragraph("");
+                Paragraph PFechaElab = new Paragraph("");
 
-                CuentaImss.Add(new Chunk(glue));
-                CuentaImss.Add("");
+                PFechaElab.Add(new Chunk(glue));
+                PFechaElab.Add("");
 
-                PdfPCell cellcuentaImss = new PdfPCell(CuentaImss);
-                PdfPCell celllineaImss = new PdfPCell(new Phrase("", boldTableFont));
-                PdfPCell cellnumeroImss = new PdfPCell(new Phrase($"Fecha Elab: {traspaso.Fecha.ToShortDateString()}", boldTableFont));
+                PdfPCell cellFechaElabEtiqueta = new PdfPCell(PFechaElab);
+                PdfPCell cellFechaElabVacio = new PdfPCell(new Phrase("", FontNormal));
+                PdfPCell cellFechaElab = new PdfPCell(new Phrase($"Fecha Elab: {traspaso.Fecha.ToShortDateString()}", FontNormal));
 
-                cellcuentaImss.Border = 0;
-                cellcuentaImss.Colspan = 1;
+                cellFechaElabEtiqueta.Border = 0;
+                cellFechaElabEtiqueta.Colspan = 1;
 
-                celllineaImss.Border = 0;
-                celllineaImss.Colspan = 4;
+                cellFechaElabVacio.Border = 0;
+                cellFechaElabVacio.Colspan = 4;
 
-                cellnumeroImss.Border = 0;
-                cellnumeroImss.Colspan = 2;
+                cellFechaElab.Border = 0;
+                cellFechaElab.Colspan = 2;
 
-                HeaderTable.AddCell(cellcuentaImss);
-                HeaderTable.AddCell(celllineaImss);
-                HeaderTable.AddCell(cellnumeroImss);
+                HeaderTable.AddCell(cellFechaElabEtiqueta);
+                HeaderTable.AddCell(cellFechaElabVacio);
+                HeaderTable.AddCell(cellFechaElab);
 
-                Paragraph TelImss = new Paragraph("");
+                Paragraph POrigen = new Paragraph("");
 
-                TelImss.Add(new Chunk(glue));
-                TelImss.Add("");
+                POrigen.Add(new Chunk(glue));
+                POrigen.Add("");
 
-                PdfPCell cellteleimss = new PdfPCell(TelImss);
-                PdfPCell cellvacio = new PdfPCell(new Phrase("", boldTableFont));
-                PdfPCell cellbancoimss = new PdfPCell(new Phrase("A. Origen: " + almacenOrigen.DESCR, boldTableFont));
+                PdfPCell cellOrigenEtiqueta = new PdfPCell(POrigen);
+                PdfPCell cellOrigenVacio = new PdfPCell(new Phrase("", FontNormal));
+                PdfPCell cellOrigen = new PdfPCell(new Phrase("A. Origen: " + almacenOrigen.DESCR, FontNormal));
 
 
-                cellteleimss.Border = 0;
-                cellteleimss.Colspan = 1;
+                cellOrigenEtiqueta.Border = 0;
+                cellOrigenEtiqueta.Colspan = 1;
 
-                cellvacio.Border = 0;
-                cellvacio.Colspan = 4;
+                cellOrigenVacio.Border = 0;
+                cellOrigenVacio.Colspan = 4;
 
-                cellbancoimss.Border = 0;
-                cellbancoimss.Colspan = 2;
+                cellOrigen.Border = 0;
+                cellOrigen.Colspan = 2;
 
-                HeaderTable.AddCell(cellteleimss);
-                HeaderTable.AddCell(cellvacio);
-                HeaderTable.AddCell(cellbancoimss);
+                HeaderTable.AddCell(cellOrigenEtiqueta);
+                HeaderTable.AddCell(cellOrigenVacio);
+                HeaderTable.AddCell(cellOrigen);
 
-                Paragraph CorreoImss = new Paragraph("");
+                Paragraph PDestino = new Paragraph("");
 
-                CorreoImss.Add(new Chunk(glue));
-                CorreoImss.Add("");
+                PDestino.Add(new Chunk(glue));
+                PDestino.Add("");
 
-                PdfPCell cellcorreoimss = new PdfPCell(CorreoImss);
-                PdfPCell cellvacioimss = new PdfPCell(new Phrase("", boldTableFont));
-                PdfPCell cellsucursalimss = new PdfPCell(new Phrase("A. Destino: " + almacenDestino.DESCR, boldTableFont));
+                PdfPCell cellDestinoEtiqueta = new PdfPCell(PDestino);
+                PdfPCell cellDestinoVacio = new PdfPCell(new Phrase("", FontNormal));
+                PdfPCell cellDestino = new PdfPCell(new Phrase("A. Destino: " + almacenDestino.DESCR, FontNormal));
 
-                cellcorreoimss.Border = 0;
-                cellcorreoimss.Colspan = 1;
+                cellDestinoEtiqueta.Border = 0;
+                cellDestinoEtiqueta.Colspan = 1;
 
-                cellvacioimss.Border = 0;
-                cellvacioimss.Colspan = 4;
+                cellDestinoVacio.Border = 0;
+                cellDestinoVacio.Colspan = 4;
 
-                cellsucursalimss.Border = 0;
-                cellsucursalimss.Colspan = 2;
+                cellDestino.Border = 0;
+                cellDestino.Colspan = 2;
 
-                HeaderTable.AddCell(cellcorreoimss);
-                HeaderTable.AddCell(cellvacioimss);
-                HeaderTable.AddCell(cellsucursalimss);
+                HeaderTable.AddCell(cellDestinoEtiqueta);
+                HeaderTable.AddCell(cellDestinoVacio);
+                HeaderTable.AddCell(cellDestino);
 
-                Paragraph FaxImss = new Paragraph("");
+                Paragraph PRelleno = new Paragraph("");
 
-                FaxImss.Add(new Chunk(glue));
-                FaxImss.Add("");
+                PRelleno.Add(new Chunk(glue));
+                PRelleno.Add("");
 
-                PdfPCell cellfaximss = new PdfPCell(FaxImss);
-                PdfPCell cellvacioimss2 = new PdfPCell(new Phrase("", boldTableFont));
-                PdfPCell cellcorreoimss2 = new PdfPCell(new Phrase("", boldTableFont));
+                PdfPCell cellRellenoEtiqueta = new PdfPCell(PRelleno);
+                PdfPCell cellRellenoVacio = new PdfPCell(new Phrase("", FontNormal));
+                PdfPCell cellRelleno = new PdfPCell(new Phrase("", FontNormal));
 
-                cellfaximss.Border = 0;
-                cellfaximss.Colspan = 1;
+                cellRellenoEtiqueta.Border = 0;
+                cellRellenoEtiqueta.Colspan = 1;
 
-                cellvacioimss2.Border = 0;
-                cellvacioimss2.Colspan = 4;
+                cellRellenoVacio.Border = 0;
+                cellRellenoVacio.Colspan = 4;
 
-                cellcorreoimss2.Border = 0;
-                cellcorreoimss2.Colspan = 2;
+                cellRelleno.Border = 0;
+                cellRelleno.Colspan = 2;
 
-                HeaderTable.AddCell(cellfaximss);
-                HeaderTable.AddCell(cellvacioimss2);
-                HeaderTable.AddCell(cellcorreoimss2);
+                HeaderTable.AddCell(cellRellenoEtiqueta);
+                HeaderTable.AddCell(cellRellenoVacio);
+                HeaderTable.AddCell(cellRelleno);
 
                 // Page width minus 80 keeps a 40-point margin on each side, matching the x of 40.
                 // WidthPercentage does not affect WriteSelectedRows, which uses TotalWidth.

@@ -40,10 +40,10 @@ namespace Report.Traspasos
                 PdfContentByte cb = writer.DirectContent;
                 
                     
-                    PdfPTable pdfRemisiones = printTable(traspaso.Partidas.ToList());
+                    PdfPTable pdfPartidas = printTable(traspaso.Partidas.ToList());
                     
                     // Add it to the document                
-                    doc.Add(pdfRemisiones);
+                    doc.Add(pdfPartidas);
                 
 
                 
@@ -79,7 +79,7 @@ namespace Report.Traspasos
 
             ConvertNumberToLetter convert = new ConvertNumberToLetter();
             // The amount in words is built from the same Importe shown as Subtotal and Total.
-            String packs = convert.parse((double)traspaso.Importe);
+            String importeEnLetra = convert.parse((double)traspaso.Importe);
 
             
 
@@ -123,7 +123,7 @@ namespace Report.Traspasos
 
             // Rowspan 5 keeps columns 0-14 reserved for the next five rows: Descuento, I.V.A.,
             // I.E.P.S., the rule row and Total. Each of those rows therefore only adds 15 columns.
-            PdfPCell cell2 = new PdfPCell(new Phrase(new Chunk(packs,fTableContent)));
+            PdfPCell cell2 = new PdfPCell(new Phrase(new Chunk(importeEnLetra,fTableContent)));
             cell2.Border = 0;
             cell2.Colspan = 15;
             cell2.Rowspan = 5;
@@ -221,12 +221,12 @@ namespace Report.Traspasos
             Font fTableContent = FontFactory.GetFont("Helvetica", 8);
             Font fForTable = FontFactory.GetFont("Helvetica", 3);
 
-            var cellCap = new PdfPCell(new Phrase(new Chunk("Clave",fTableHeader)));
-            cellCap.Border = 0;
-            cellCap.Colspan = 2;
-            var cellNumProducto = new PdfPCell(new Phrase(new Chunk("Descripción",fTableHeader)));
-            cellNumProducto.Border = 0;
-            cellNumProducto.Colspan = 4;
+            var cellClave = new PdfPCell(new Phrase(new Chunk("Clave",fTableHeader)));
+            cellClave.Border = 0;
+            cellClave.Colspan = 2;
+            var cellDescripcion = new PdfPCell(new Phrase(new Chunk("Descripción",fTableHeader)));
+            cellDescripcion.Border = 0;
+            cellDescripcion.Colspan = 4;
             PdfPCell cLine = new PdfPCell(new Phrase(" ", fForTable));
             cLine.Colspan = cellColspan;
             cLine.Border = 0;
@@ -237,8 +237,8 @@ namespace Report.Traspasos
 
             pdfTable.AddCell(new Phrase(new Chunk("Piezas",fTableHeader)));
             pdfTable.AddCell(new Phrase(new Chunk("Cajas",fTableHeader)));
-            pdfTable.AddCell(cellCap);
-            pdfTable.AddCell(cellNumProducto);
+            pdfTable.AddCell(cellClave);
+            pdfTable.AddCell(cellDescripcion);
             pdfTable.AddCell(new Phrase(new Chunk("Depto",fTableHeader)));            
             pdfTable.AddCell(new Phrase(new Chunk("Cto CJ",fTableHeader)));
             pdfTable.AddCell(new Phrase(new Chunk("Cto PZ",fTableHeader)));
@@ -253,35 +253,35 @@ namespace Report.Traspasos
                 // Case cost uses the raw UnidadEmpaque, while the box count below uses a divisor
                 // clamped to at least 1. For example, UnidadEmpaque 12 and CostoPorUnidad 3.5 give
                 // 42.00.
-                float pUnitarioNeto = p.UnidadEmpaque * p.CostoPorUnidad;
+                float costoCaja = p.UnidadEmpaque * p.CostoPorUnidad;
 
-                float UnidadEmpaque = 1;
+                float unidadEmpaque = 1;
 
                 // Any pack size below 1, including 0, is treated as 1 so the division cannot be by
                 // zero. In that case Cajas equals Piezas.
                 if (p.UnidadEmpaque >= 1)
                 {
-                    UnidadEmpaque = p.UnidadEmpaque;
+                    unidadEmpaque = p.UnidadEmpaque;
                 }
 
                 // The result is rounded to two decimals, e.g. 25 pieces with a pack size of 12
                 // give 2.08 boxes.
-                double packs = Math.Round((p.Cantidad/UnidadEmpaque),2);
+                double packs = Math.Round((p.Cantidad/unidadEmpaque),2);
 
                 
-                cellCap = new PdfPCell (new Phrase (new Chunk (p.Producto, fTableContent)));
-                cellCap.Border = 0;
-                cellCap.Colspan = 2;
-                cellNumProducto = new PdfPCell(new Phrase(new Chunk(p.Descripcion + ". ", fTableContent)));
-                cellNumProducto.Colspan = 4;
-                cellNumProducto.Border = 0;
+                cellClave = new PdfPCell (new Phrase (new Chunk (p.Producto, fTableContent)));
+                cellClave.Border = 0;
+                cellClave.Colspan = 2;
+                cellDescripcion = new PdfPCell(new Phrase(new Chunk(p.Descripcion + ". ", fTableContent)));
+                cellDescripcion.Colspan = 4;
+                cellDescripcion.Border = 0;
                 
                 pdfTable.AddCell(new Phrase(new Chunk(p.Cantidad.ToString("N2"), fTableContent)));
                 pdfTable.AddCell(new Phrase(new Chunk(packs.ToString("N2"), fTableContent)));
-                pdfTable.AddCell (cellCap);
-                pdfTable.AddCell(cellNumProducto);
+                pdfTable.AddCell (cellClave);
+                pdfTable.AddCell(cellDescripcion);
                 pdfTable.AddCell(new Phrase(new Chunk(p.Departamento, fTableContent)));
-                pdfTable.AddCell(new Phrase(new Chunk(pUnitarioNeto.ToString("N2"), fTableContent)));
+                pdfTable.AddCell(new Phrase(new Chunk(costoCaja.ToString("N2"), fTableContent)));
                 pdfTable.AddCell(new Phrase(new Chunk(p.CostoPorUnidad.ToString("N2"), fTableContent)));
                 pdfTable.AddCell(new Phrase(new Chunk(p.Precio.ToString("N2"), fTableContent)));
                 pdfTable.AddCell(new Phrase(new Chunk(p.TotalPartida.ToString("N2"), fTableContent)));

@@ -37,20 +37,20 @@ namespace Report.Traspasos
                 
                 Rectangle page = doc.PageSize;                
 
-                var pdfVentasPorRubros = printTable(traspasos);                
+                var pdfTraspasos = printTable(traspasos);                
 
                 // Add it to the document                
-                doc.Add(pdfVentasPorRubros);
+                doc.Add(pdfTraspasos);
                 
                 PdfContentByte cb = writer.DirectContent;
                 // Drawn after the table, at a fixed position 100 points from the bottom of the
                 // last page, or of a new page when the table reaches down into that place.
                 if (writer.GetVerticalPosition(false) < page.GetBottom(100))
                     doc.NewPage();
-                PdfPTable pdfVentasPorRubrosFooter = printTableFooter(traspasos);
+                PdfPTable pdfTraspasosFooter = printTableFooter(traspasos);
                 // WriteSelectedRows needs an explicit TotalWidth to lay out the table.
-                pdfVentasPorRubrosFooter.TotalWidth = page.Width - 60f;
-                pdfVentasPorRubrosFooter.WriteSelectedRows(0, -1, page.GetLeft(30), page.GetBottom(100), cb);
+                pdfTraspasosFooter.TotalWidth = page.Width - 60f;
+                pdfTraspasosFooter.WriteSelectedRows(0, -1, page.GetLeft(30), page.GetBottom(100), cb);
 
                 doc.Close();
             }
@@ -82,7 +82,7 @@ namespace Report.Traspasos
             // The amount in words sums every transfer, cancelled ones included. It therefore
             // equals the Importe plus Importe Cancelados shown beside it, not the active amount
             // alone.
-            String packs = convert.parse((double)traspasos.Sum(p => p.Importe));
+            String importeEnLetra = convert.parse((double)traspasos.Sum(p => p.Importe));
 
             
 
@@ -144,7 +144,7 @@ namespace Report.Traspasos
 
             // This cell is added after the cancelled row has filled columns 0-14, so it starts in
             // column 15 of that same row and spans downward.
-            PdfPCell cell2 = new PdfPCell(new Phrase(new Chunk(packs,fTableContent)));
+            PdfPCell cell2 = new PdfPCell(new Phrase(new Chunk(importeEnLetra,fTableContent)));
             cell2.Border = 0;
             cell2.Colspan = 15;
             cell2.Rowspan = 5;
@@ -182,13 +182,13 @@ namespace Report.Traspasos
             Font fTableContent = FontFactory.GetFont("Helvetica", 8);
 
                 var folio = new PdfPCell(new Phrase(new Chunk("Folio", fTableHeader)));
-                var doc = new PdfPCell(new Phrase(new Chunk("Tipo", fTableHeader)));
+                var tipo = new PdfPCell(new Phrase(new Chunk("Tipo", fTableHeader)));
                 var fechaE = new PdfPCell(new Phrase(new Chunk("Fecha Emision", fTableHeader)));
                 var fechaP = new PdfPCell(new Phrase(new Chunk("Fecha Procesado", fTableHeader)));
-                var tp = new PdfPCell(new Phrase(new Chunk("Movimiento", fTableHeader)));
+                var movimiento = new PdfPCell(new Phrase(new Chunk("Movimiento", fTableHeader)));
                 var descripcion = new PdfPCell(new Phrase(new Chunk("Descripcion", fTableHeader)));
-                var stat = new PdfPCell(new Phrase(new Chunk("A. Origen", fTableHeader)));
-                var fechaD = new PdfPCell(new Phrase(new Chunk("A. Destino", fTableHeader)));
+                var almacenOrigen = new PdfPCell(new Phrase(new Chunk("A. Origen", fTableHeader)));
+                var almacenDestino = new PdfPCell(new Phrase(new Chunk("A. Destino", fTableHeader)));
                 var total = new PdfPCell(new Phrase(new Chunk("Total", fTableHeader)));
                 var TotalCJ = new PdfPCell(new Phrase(new Chunk("Total CJ", fTableHeader)));
                 var estatus = new PdfPCell(new Phrase(new Chunk("Estatus", fTableHeader)));
@@ -197,20 +197,20 @@ namespace Report.Traspasos
                 // with horizontal rules.
                 folio.BorderWidthLeft = 0;
                 folio.BorderWidthRight = 0;
-                doc.BorderWidthLeft = 0;
-                doc.BorderWidthRight = 0;
+                tipo.BorderWidthLeft = 0;
+                tipo.BorderWidthRight = 0;
                 fechaE.BorderWidthLeft = 0;
                 fechaE.BorderWidthRight = 0;
                 fechaP.BorderWidthLeft = 0;
                 fechaP.BorderWidthRight = 0;
-                tp.BorderWidthLeft = 0;
-                tp.BorderWidthRight = 0;
+                movimiento.BorderWidthLeft = 0;
+                movimiento.BorderWidthRight = 0;
                 descripcion.BorderWidthLeft = 0;
                 descripcion.BorderWidthRight = 0;
-                stat.BorderWidthLeft = 0;
-                stat.BorderWidthRight = 0;
-                fechaD.BorderWidthLeft = 0;
-                fechaD.BorderWidthRight = 0;
+                almacenOrigen.BorderWidthLeft = 0;
+                almacenOrigen.BorderWidthRight = 0;
+                almacenDestino.BorderWidthLeft = 0;
+                almacenDestino.BorderWidthRight = 0;
                 total.BorderWidthLeft = 0;
                 total.BorderWidthRight = 0;
                 TotalCJ.BorderWidthLeft = 0;
@@ -219,33 +219,33 @@ namespace Report.Traspasos
                 estatus.BorderWidthRight = 0;
 
             pdfTable.AddCell(folio);
-            pdfTable.AddCell(doc);
+            pdfTable.AddCell(tipo);
             pdfTable.AddCell(fechaE);
             pdfTable.AddCell(fechaP);
-            pdfTable.AddCell(tp);
+            pdfTable.AddCell(movimiento);
             pdfTable.AddCell(descripcion);
-            pdfTable.AddCell(stat);
-            pdfTable.AddCell(fechaD);
+            pdfTable.AddCell(almacenOrigen);
+            pdfTable.AddCell(almacenDestino);
             pdfTable.AddCell(total);
             pdfTable.AddCell(TotalCJ);
             pdfTable.AddCell(estatus);
 
             // Every value is right-aligned, including text columns. The A. Origen and A. Destino
             // columns print warehouse numbers, not names.
-            foreach (AltaTraspasoSae proveedor in list)
+            foreach (AltaTraspasoSae traspaso in list)
             {             
 
-                pdfTable.AddCell(getCell(proveedor.FolioDocumento.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.Tipo, 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.Fecha.ToShortDateString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.FechaProcesado.ToShortDateString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.Numero.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.Descripcion, 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.NumeroAlmacen.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.NumeroAlmacenDestino.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.Importe.ToString("C2"), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.TotalDeCajas.ToString("N1"), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
-                pdfTable.AddCell(getCell(proveedor.Estatus, 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.FolioDocumento.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.Tipo, 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.Fecha.ToShortDateString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.FechaProcesado.ToShortDateString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.Numero.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.Descripcion, 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.NumeroAlmacen.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.NumeroAlmacenDestino.ToString(), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.Importe.ToString("C2"), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.TotalDeCajas.ToString("N1"), 1, PdfPCell.ALIGN_RIGHT, fTableContent));
+                pdfTable.AddCell(getCell(traspaso.Estatus, 1, PdfPCell.ALIGN_RIGHT, fTableContent));
             }
 
 
