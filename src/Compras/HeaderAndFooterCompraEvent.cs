@@ -69,20 +69,20 @@ namespace Report.Compras
                 //Creamos fuentes
                 Font titulo = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
                 Font tituloItalic = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC, BaseColor.BLACK);
-                Font tituloBord = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
+                Font tituloBold = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 // 3 pt white text gives the separator row almost no height, so only its 0.5 pt
                 // black bottom border shows.
                 Font font = new Font(Font.FontFamily.HELVETICA, 3, Font.NORMAL, BaseColor.WHITE);
 
                 //Creamos las fraseas a mostrar
-                Phrase nombreEmpresa = new Phrase($"{config.DatosEmpresa?.Nombre}", tituloBord);
+                Phrase nombreEmpresa = new Phrase($"{config.DatosEmpresa?.Nombre}", tituloBold);
                 Phrase calleEmpresa = new Phrase($"{config.DatosEmpresa?.Calle} {config.DatosEmpresa?.Colonia}", titulo);
 
                 Phrase ordenCabecera = new Phrase($"Compra: {compra.Folio}", titulo);
 
 
                 Phrase localidadEmpresa = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", titulo);
-                Phrase fecha = new Phrase($"Orden: {ordenSae}", titulo);
+                Phrase orden = new Phrase($"Orden: {ordenSae}", titulo);
 
 
                 
@@ -97,7 +97,7 @@ namespace Report.Compras
                 PdfPCell renglon2 = new PdfPCell(calleEmpresa) { Colspan = 5 };
                 PdfPCell renglon3 = new PdfPCell(ordenCabecera) { Colspan = 2 };
                 PdfPCell renglon4 = new PdfPCell(localidadEmpresa) { Colspan = 5 };
-                PdfPCell renglon5 = new PdfPCell(fecha) { Colspan = 2 };
+                PdfPCell renglon5 = new PdfPCell(orden) { Colspan = 2 };
 
                // This opens and closes a text block without showing any text, so nothing reaches
                // the page.

@@ -86,7 +86,7 @@ namespace Report.Compras
                 Phrase localidadEmpresa = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", titulo);
                 // This phrase fills the right-hand cell of the second company row, opposite the
                 // locality.
-                Phrase footer = new Phrase("C O P I A: ", titulo);
+                Phrase copia = new Phrase("C O P I A: ", titulo);
 
 
 
@@ -100,7 +100,7 @@ namespace Report.Compras
                 PdfPCell renglon2 = new PdfPCell(calleEmpresa) { Colspan = 5 };
                 PdfPCell renglon3 = new PdfPCell(ordenCabecera) { Colspan = 2 };
                 PdfPCell renglon4 = new PdfPCell(localidadEmpresa) { Colspan = 5 };
-                PdfPCell renglon5 = new PdfPCell(footer) { Colspan = 2 };
+                PdfPCell renglon5 = new PdfPCell(copia) { Colspan = 2 };
 
                 // This only opens and closes a text block at a set position. It draws nothing,
                 // because no ShowText call sits between the two lines.

@@ -85,14 +85,14 @@ namespace Report.Compras
 
                 Font normal = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
                 Font italic = new Font(Font.FontFamily.HELVETICA, 12, (Font.ITALIC), BaseColor.BLACK);
-                Font underline = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
+                Font bold = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 // White 3-point text makes the spacer row a thin, invisible-text line whose only
                 // visible part is its bottom border.
                 Font small = new Font(Font.FontFamily.HELVETICA, 3, (Font.NORMAL), BaseColor.WHITE);
 
                 // The null-conditional on DatosEmpresa leaves the cell blank when company data is
                 // missing instead of throwing.
-                Phrase nombreEmpresa = new Phrase(String.Format("{0}", config.DatosEmpresa?.Nombre), underline);
+                Phrase nombreEmpresa = new Phrase(String.Format("{0}", config.DatosEmpresa?.Nombre), bold);
                 Phrase direccionEmpresa = new Phrase(String.Format("{0} {1}", config.DatosEmpresa?.Calle, config.DatosEmpresa?.Colonia), normal);
 
                 Phrase numOrden = new Phrase(String.Format("Orden {0}", orden.Folio), normal);
@@ -104,11 +104,11 @@ namespace Report.Compras
                 PdfPTable table = new PdfPTable(7);
                 // The spacer spans all 7 columns and draws a 0.5-point rule under the company
                 // block.
-                PdfPCell customSapcer = new PdfPCell(new Phrase(" ", small));
-                customSapcer.Colspan = 7;
-                customSapcer.Border = PdfPCell.NO_BORDER;
-                customSapcer.BorderWidthBottom = 0.5f;
-                customSapcer.BorderColorBottom = BaseColor.BLACK;
+                PdfPCell customSpacer = new PdfPCell(new Phrase(" ", small));
+                customSpacer.Colspan = 7;
+                customSpacer.Border = PdfPCell.NO_BORDER;
+                customSpacer.BorderWidthBottom = 0.5f;
+                customSpacer.BorderColorBottom = BaseColor.BLACK;
 
                 PdfPCell cell1 = new PdfPCell(nombreEmpresa);
                 // Each row's colspans must add up to 7 (7, then 5+2, then 5+2, then 1+4+2 for each
@@ -153,7 +153,7 @@ namespace Report.Compras
                 table.AddCell(cell3);
                 table.AddCell(cell4);
                 table.AddCell(cell5);
-                table.AddCell(customSapcer);
+                table.AddCell(customSpacer);
 
                 // The VerticalPositionMark pushes the colon to the right edge of the label cell,
                 // so labels of different length line up their colons.

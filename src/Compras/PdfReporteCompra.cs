@@ -68,17 +68,17 @@ namespace Report.Compras
         }
         
         // Footer del documento.
-        private PdfPTable printTableFooter(AltaCompraSae cotizacion)
+        private PdfPTable printTableFooter(AltaCompraSae compra)
         {
             PdfPTable pdfTable = new PdfPTable(30);
             Font bold = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 8);
             Font normal = FontFactory.GetFont(FontFactory.HELVETICA, 8);
             Font small = FontFactory.GetFont(FontFactory.HELVETICA, 3);
 
-            ConvertNumberToLetter importe = new ConvertNumberToLetter();
+            ConvertNumberToLetter convertidor = new ConvertNumberToLetter();
             // The amount in words is built from Importe, the same value printed as Total, so both
             // always agree.
-            String texto = importe.parse((double) cotizacion.Importe);
+            String texto = convertidor.parse((double) compra.Importe);
 
             PdfPCell customSpacer = new PdfPCell(new Phrase(new Chunk("", small)));
             customSpacer.Border = PdfPCell.NO_BORDER;
@@ -93,7 +93,7 @@ namespace Report.Compras
             pdfTable.AddCell(customSpacerTwoColumn);
 
             //first box with any particular notes
-            PdfPCell observaciones = new PdfPCell(new Phrase(new Chunk((cotizacion.Observacion?.Content ?? ""), normal)));
+            PdfPCell observaciones = new PdfPCell(new Phrase(new Chunk((compra.Observacion?.Content ?? ""), normal)));
             observaciones.Border = PdfPCell.NO_BORDER;
             observaciones.Colspan = 15;
             pdfTable.AddCell(observaciones);
@@ -108,7 +108,7 @@ namespace Report.Compras
             metadatasubtotal2.Colspan = 2;
             metadatasubtotal2.HorizontalAlignment = Element.ALIGN_RIGHT;
 
-            PdfPCell datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", cotizacion.Subtotal.ToString("N2")), normal)));
+            PdfPCell datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", compra.Subtotal.ToString("N2")), normal)));
             datasubtotal.Border = PdfPCell.NO_BORDER;
             datasubtotal.Colspan = 8;
 
@@ -128,7 +128,7 @@ namespace Report.Compras
             metadatasubtotal = new PdfPCell(new Phrase(new Chunk("Descuento", bold)));
             metadatasubtotal.Border = PdfPCell.NO_BORDER;
             metadatasubtotal.Colspan = 5;
-            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", cotizacion.TotalDescuento.ToString("N2")), normal)));
+            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", compra.TotalDescuento.ToString("N2")), normal)));
             datasubtotal.Border = PdfPCell.NO_BORDER;
             datasubtotal.Colspan = 8;
 
@@ -142,7 +142,7 @@ namespace Report.Compras
             metadatasubtotal = new PdfPCell(new Phrase(new Chunk("I.V.A.", bold)));
             metadatasubtotal.Border = PdfPCell.NO_BORDER;
             metadatasubtotal.Colspan = 5;
-            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", cotizacion.TotalIva.ToString("N2")), normal)));
+            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", compra.TotalIva.ToString("N2")), normal)));
             datasubtotal.Border = PdfPCell.NO_BORDER;
             datasubtotal.Colspan = 8;
 
@@ -154,7 +154,7 @@ namespace Report.Compras
             metadatasubtotal = new PdfPCell(new Phrase(new Chunk("I.E.P.S.", bold)));
             metadatasubtotal.Border = PdfPCell.NO_BORDER;
             metadatasubtotal.Colspan = 5;
-            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", cotizacion.TotalIeps.ToString("N2")), normal)));
+            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", compra.TotalIeps.ToString("N2")), normal)));
             datasubtotal.Border = PdfPCell.NO_BORDER;
             datasubtotal.Colspan = 8;
 
@@ -185,7 +185,7 @@ namespace Report.Compras
             metadatasubtotal.Border = PdfPCell.NO_BORDER;
             metadatasubtotal.Colspan = 5;
 
-            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", cotizacion.Importe.ToString("N2")), normal)));
+            datasubtotal = new PdfPCell(new Phrase(new Chunk(String.Format("{0}", compra.Importe.ToString("N2")), normal)));
             datasubtotal.Border = PdfPCell.NO_BORDER;
             datasubtotal.Colspan = 8;
 

@@ -67,7 +67,7 @@ namespace Report.Compras
         /// A 30-column grid. Each row is 15 columns on the left and 5 + 2 + 8 on the right (label,
         /// separator, value), and every row must fill all 30 columns.
         /// </summary>
-        private PdfPTable printTableFooter(AltaCompraDevolucionSae cotizacion)
+        private PdfPTable printTableFooter(AltaCompraDevolucionSae devolucion)
         {
             PdfPTable table = new PdfPTable(30); 
 
@@ -79,7 +79,7 @@ namespace Report.Compras
             Model.Concrete.ConvertNumberToLetter convertidor = new Model.Concrete.ConvertNumberToLetter();
             // Importe is spelled out from a double, so the words can differ from the decimal in
             // the last digits for very large amounts.
-            var importe_en_letra = convertidor.parse((double)cotizacion.Importe);
+            var importe_en_letra = convertidor.parse((double)devolucion.Importe);
 
             PdfPCell empty = new PdfPCell(new Phrase(new Chunk("", font_small)));
             empty.Border = 0;
@@ -96,7 +96,7 @@ namespace Report.Compras
             table.AddCell(empty1);
 
             // A missing general observation prints as an empty cell instead of failing.
-            PdfPCell observacion_general = new PdfPCell(new Phrase(new Chunk(cotizacion.Observacion?.Content ?? "", font)));
+            PdfPCell observacion_general = new PdfPCell(new Phrase(new Chunk(devolucion.Observacion?.Content ?? "", font)));
             observacion_general.Border = 0;
             observacion_general.Colspan = 15;
             table.AddCell(observacion_general);
@@ -113,7 +113,7 @@ namespace Report.Compras
             separador.Colspan = 2;
             separador.HorizontalAlignment = iTextSharp.text.Element.ALIGN_RIGHT;
 
-            PdfPCell subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", cotizacion.Subtotal.ToString("N2")), font)));
+            PdfPCell subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", devolucion.Subtotal.ToString("N2")), font)));
             subtotal.Border = 0;
             subtotal.Colspan = 8;
             table.AddCell(subtotal_label);
@@ -131,7 +131,7 @@ namespace Report.Compras
             subtotal_label = new PdfPCell(new Phrase(new Chunk("Descuento", font_)));
             subtotal_label.Border = 0;
             subtotal_label.Colspan = 5;
-            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", cotizacion.TotalDescuento.ToString("N2")), font)));
+            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", devolucion.TotalDescuento.ToString("N2")), font)));
             subtotal.Border = 0;
             subtotal.Colspan = 8;                        
             table.AddCell(subtotal_label);
@@ -141,7 +141,7 @@ namespace Report.Compras
             subtotal_label = new PdfPCell(new Phrase(new Chunk("I.V.A.", font_)));
             subtotal_label.Border = 0;
             subtotal_label.Colspan = 5;
-            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", cotizacion.TotalIva.ToString("N2")), font)));
+            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", devolucion.TotalIva.ToString("N2")), font)));
             subtotal.Border = 0;
             subtotal.Colspan = 8;
             table.AddCell(subtotal_label);
@@ -151,7 +151,7 @@ namespace Report.Compras
             subtotal_label = new PdfPCell(new Phrase(new Chunk("I.E.P.S.", font_)));
             subtotal_label.Border = 0;
             subtotal_label.Colspan = 5;
-            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", cotizacion.TotalIeps.ToString("N2")), font)));
+            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", devolucion.TotalIeps.ToString("N2")), font)));
             subtotal.Border = 0;
             subtotal.Colspan = 8;
             table.AddCell(subtotal_label);
@@ -182,7 +182,7 @@ namespace Report.Compras
             subtotal_label = new PdfPCell(new Phrase(new Chunk("Total", font_)));
             subtotal_label.Border = 0;
             subtotal_label.Colspan = 5;
-            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", cotizacion.Importe.ToString("N2")), font)));
+            subtotal = new PdfPCell(new Phrase(new Chunk(string.Format("{0}", devolucion.Importe.ToString("N2")), font)));
             subtotal.Border = 0;
             subtotal.Colspan = 8;
             table.AddCell(subtotal_label);
