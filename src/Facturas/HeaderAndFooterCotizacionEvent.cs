@@ -182,7 +182,7 @@ namespace Report.Facturas
                 // A null ClienteSae leaves the customer cells empty, because interpolating null
                 // yields an empty string.
                 PdfPCell ClienteHolder = new PdfPCell(new Phrase($"{this.cotizacion.ClienteSae?.NOMBRE}", black));
-                PdfPCell RFC_Holder = new PdfPCell(new Phrase($"{this.cotizacion.ClienteSae?.CLAVE}", black));
+                PdfPCell ClaveHolder = new PdfPCell(new Phrase($"{this.cotizacion.ClienteSae?.CLAVE}", black));
 
                 ClienteLblHolder.Border = 0;
                 ClienteLblHolder.Colspan = 1;
@@ -190,12 +190,12 @@ namespace Report.Facturas
                 ClienteHolder.Border = 0;
                 ClienteHolder.Colspan = 4;
 
-                RFC_Holder.Border = 0;
-                RFC_Holder.Colspan = 2;
+                ClaveHolder.Border = 0;
+                ClaveHolder.Colspan = 2;
 
                 Encabezado.AddCell(ClienteLblHolder);
                 Encabezado.AddCell(ClienteHolder);
-                Encabezado.AddCell(RFC_Holder);
+                Encabezado.AddCell(ClaveHolder);
 
 
                 Paragraph DirLabel = new Paragraph("Dirección");
@@ -206,7 +206,7 @@ namespace Report.Facturas
                 PdfPCell DirHolder = new PdfPCell(new Phrase($"{this.cotizacion.ClienteSae?.CALLE}", black));
                 // ToShortDateString follows the current thread culture, so the date format depends
                 // on the machine that generates the PDF.
-                PdfPCell CotizacionHolder = new PdfPCell(new Phrase($"Fecha Elab: {this.cotizacion.Fecha.ToShortDateString()}", black));
+                PdfPCell FechaElabHolder = new PdfPCell(new Phrase($"Fecha Elab: {this.cotizacion.Fecha.ToShortDateString()}", black));
 
                 DirLblHolder.Border = 0;
                 DirLblHolder.Colspan = 1;
@@ -214,12 +214,12 @@ namespace Report.Facturas
                 DirHolder.Border = 0;
                 DirHolder.Colspan = 4;
 
-                CotizacionHolder.Border = 0;
-                CotizacionHolder.Colspan = 2;
+                FechaElabHolder.Border = 0;
+                FechaElabHolder.Colspan = 2;
 
                 Encabezado.AddCell(DirLblHolder);
                 Encabezado.AddCell(DirHolder);
-                Encabezado.AddCell(CotizacionHolder);
+                Encabezado.AddCell(FechaElabHolder);
 
                 Paragraph PobLabel = new Paragraph("Población");
                 PobLabel.Add(new Chunk(TextToDots));
@@ -269,7 +269,7 @@ namespace Report.Facturas
 
                 PdfPCell RFCLblHolder = new PdfPCell(RFCLabel);
                 PdfPCell RFCHolder = new PdfPCell(new Phrase($"{this.cotizacion.ClienteSae?.RFC}", black));
-                PdfPCell FechaHolder = new PdfPCell(new Phrase($"PEDIDO: {this.cotizacion.SuPedido}", black));
+                PdfPCell PedidoHolder = new PdfPCell(new Phrase($"PEDIDO: {this.cotizacion.SuPedido}", black));
 
                 RFCLblHolder.Border = 0;
                 RFCLblHolder.Colspan = 1;
@@ -277,12 +277,12 @@ namespace Report.Facturas
                 RFCHolder.Border = 0;
                 RFCHolder.Colspan = 4;
 
-                FechaHolder.Border = 0;
-                FechaHolder.Colspan = 2;
+                PedidoHolder.Border = 0;
+                PedidoHolder.Colspan = 2;
 
                 Encabezado.AddCell(RFCLblHolder);
                 Encabezado.AddCell(RFCHolder);
-                Encabezado.AddCell(FechaHolder);
+                Encabezado.AddCell(PedidoHolder);
 
 
                 // WriteSelectedRows needs TotalWidth. Page width minus 80 leaves 40 points on each

@@ -85,7 +85,7 @@ namespace Report.Facturas
                 Phrase nombreEmpresa = new Phrase($"{config.DatosEmpresa?.Nombre}", fontNegCap);
                 Phrase domiEmpresa = new Phrase($"{config.DatosEmpresa?.Calle} {config.DatosEmpresa?.Colonia}", fontReg);
                 Phrase folioReporte = new Phrase($"Remision {remision.Folio}", fontReg);
-                Phrase cdmxEmpresa = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", fontReg);
+                Phrase localidadEmpresa = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", fontReg);
                 Phrase copia = new Phrase("C O P I A: ", fontReg);
 
                 // There are seven columns. Each row must fill exactly seven: a row of 5+2 cells,
@@ -106,7 +106,7 @@ namespace Report.Facturas
                 celda0.Colspan = 5;
                 PdfPCell celda1 = new PdfPCell(folioReporte);
                 celda1.Colspan = 2;
-                PdfPCell celda2 = new PdfPCell(cdmxEmpresa);
+                PdfPCell celda2 = new PdfPCell(localidadEmpresa);
                 celda2.Colspan = 5;
                 PdfPCell celda3 = new PdfPCell(copia);
                 celda3.Colspan = 2;

@@ -97,11 +97,11 @@ namespace Report.Facturas
 
             // A missing note prints as an empty cell, which keeps the 15-column left half occupied
             // on this row.
-            PdfPCell cellImpLetter = new PdfPCell(new Phrase(new Chunk(cotizacion.Observacion?.Content ?? "", font)));
-            cellImpLetter.Border = 0;
-            cellImpLetter.Colspan = 15;
+            PdfPCell cellObservacion = new PdfPCell(new Phrase(new Chunk(cotizacion.Observacion?.Content ?? "", font)));
+            cellObservacion.Border = 0;
+            cellObservacion.Colspan = 15;
 
-            tabla.AddCell(cellImpLetter);
+            tabla.AddCell(cellObservacion);
 
             PdfPCell cellLabelSubtotal = new PdfPCell(new Phrase(new Chunk("Subtotal", fontB)));
             cellLabelSubtotal.Border = 0;
@@ -120,15 +120,15 @@ namespace Report.Facturas
             tabla.AddCell(cellXSubtotal);
             tabla.AddCell(cellValSubtotal);
 
-            PdfPCell cellImpLetter2 = new PdfPCell(new Phrase(new Chunk(numToLetter, font)));
-            cellImpLetter2.Border = 0;
-            cellImpLetter2.Colspan = 15;
+            PdfPCell cellImpLetter = new PdfPCell(new Phrase(new Chunk(numToLetter, font)));
+            cellImpLetter.Border = 0;
+            cellImpLetter.Colspan = 15;
             // Rowspan 5 holds the left half for the Descuento, I.V.A., I.E.P.S., rule and Total
             // rows. Those rows must each add only 15 columns; adding or removing a right-hand row
             // shifts the grid.
-            cellImpLetter2.Rowspan = 5;
+            cellImpLetter.Rowspan = 5;
 
-            tabla.AddCell(cellImpLetter2);
+            tabla.AddCell(cellImpLetter);
 
             cellLabelSubtotal = new PdfPCell(new Phrase(new Chunk("Descuento", fontB)));
             cellLabelSubtotal.Border = 0;

@@ -94,11 +94,11 @@ namespace Report.Facturas
 
             tabla.AddCell(cellSpacLast);
 
-            PdfPCell cellImpLetter = new PdfPCell(new Phrase(new Chunk(devolucion.Observacion?.Content ?? "", font)));
-            cellImpLetter.Border = 0;
-            cellImpLetter.Colspan = 15;
+            PdfPCell cellObservacion = new PdfPCell(new Phrase(new Chunk(devolucion.Observacion?.Content ?? "", font)));
+            cellObservacion.Border = 0;
+            cellObservacion.Colspan = 15;
 
-            tabla.AddCell(cellImpLetter);
+            tabla.AddCell(cellObservacion);
 
             PdfPCell cellLabelSubtotal = new PdfPCell(new Phrase(new Chunk("Subtotal", fontB)));
             cellLabelSubtotal.Border = 0;
@@ -119,12 +119,12 @@ namespace Report.Facturas
 
             // Rowspan 5 covers Descuento, I.V.A., I.E.P.S., the rule row and Total. The Total
             // Costo row comes after the span ends, which is why it needs its own left filler.
-            PdfPCell cellImpLetter2 = new PdfPCell(new Phrase(new Chunk(numToLetter, font)));
-            cellImpLetter2.Border = 0;
-            cellImpLetter2.Colspan = 15;
-            cellImpLetter2.Rowspan = 5;
+            PdfPCell cellImpLetter = new PdfPCell(new Phrase(new Chunk(numToLetter, font)));
+            cellImpLetter.Border = 0;
+            cellImpLetter.Colspan = 15;
+            cellImpLetter.Rowspan = 5;
 
-            tabla.AddCell(cellImpLetter2);
+            tabla.AddCell(cellImpLetter);
 
             cellLabelSubtotal = new PdfPCell(new Phrase(new Chunk("Descuento", fontB)));
             cellLabelSubtotal.Border = 0;

@@ -38,21 +38,21 @@ namespace Report.Facturas
                     PdfContentByte cb = writer.DirectContent;
                     //Obtengo las partidas y las preparo para insertar en la tabla
 
-                    PdfPTable tableMensajero = printTable(factura.Partidas.Cast<AltaFacturaSae_Partida>().ToList());
+                    PdfPTable tablePartidas = printTable(factura.Partidas.Cast<AltaFacturaSae_Partida>().ToList());
 
                     // The item table flows through the document and breaks across pages by itself,
                     // within the margins.
-                    document.Add(tableMensajero);
+                    document.Add(tablePartidas);
 
-                    PdfPTable pageFoorter = printTableFooter(factura);
+                    PdfPTable pageFooter = printTableFooter(factura);
                     // WriteSelectedRows needs an absolute width. The page width less 60 leaves 30
                     // points at each side, matching the left offset below.
-                    pageFoorter.TotalWidth = pageSize.Width - 60;
+                    pageFooter.TotalWidth = pageSize.Width - 60;
                     // The totals block is drawn at a fixed position on whichever page is current,
                     // so it appears only after the last item rows. Its top edge sits 100 points
                     // above the page bottom, inside the 110-point bottom margin, so it does not
                     // overlap the flowing items.
-                    pageFoorter.WriteSelectedRows(0, -1, pageSize.GetLeft(30), pageSize.GetBottom(100), cb);
+                    pageFooter.WriteSelectedRows(0, -1, pageSize.GetLeft(30), pageSize.GetBottom(100), cb);
 
                     document.Close();
                 }
@@ -114,13 +114,13 @@ namespace Report.Facturas
             table.AddCell(c_subtotal);
 
             //CELDA 2
-            PdfPCell PuntosFinal = new PdfPCell(new Phrase(new Chunk(importeLetra, font)));
-            PuntosFinal.Border = 0;
-            PuntosFinal.Colspan = 15;
+            PdfPCell celdaImporteLetra = new PdfPCell(new Phrase(new Chunk(importeLetra, font)));
+            celdaImporteLetra.Border = 0;
+            celdaImporteLetra.Colspan = 15;
             // The rowspan of 5 holds the left half for the Descuento, I.V.A., I.E.P.S., rule and
             // Total rows. Each of those rows therefore adds only 15 columns on the right.
-            PuntosFinal.Rowspan = 5;
-            table.AddCell(PuntosFinal);
+            celdaImporteLetra.Rowspan = 5;
+            table.AddCell(celdaImporteLetra);
 
             il_texto = new PdfPCell(new Phrase(new Chunk("Descuento", fontbold)));
             il_texto.Border = 0;

@@ -38,17 +38,17 @@ namespace Report.Facturas
                     PdfContentByte cb = writer.DirectContent;
                     //Obtengo las partidas y las preparo para insertar en la tabla
 
-                    PdfPTable tableMensajero = printTable(remision.Partidas.Select(p => p as AltaFacturaRemisionSae_Partida).ToList());
+                    PdfPTable tablePartidas = printTable(remision.Partidas.Select(p => p as AltaFacturaRemisionSae_Partida).ToList());
 
-                    document.Add(tableMensajero);
+                    document.Add(tablePartidas);
 
-                    PdfPTable pageFoorter = printTableFooter(remision);
+                    PdfPTable pageFooter = printTableFooter(remision);
                     // An absolute width is required before WriteSelectedRows. Page width less 60
                     // leaves 30 points per side.
-                    pageFoorter.TotalWidth = pageSize.Width - 60;
+                    pageFooter.TotalWidth = pageSize.Width - 60;
                     // Drawn once, at a fixed spot on the current (last) page, after all item rows
                     // have been laid out.
-                    pageFoorter.WriteSelectedRows(0, -1, pageSize.GetLeft(30), pageSize.GetBottom(95), cb);
+                    pageFooter.WriteSelectedRows(0, -1, pageSize.GetLeft(30), pageSize.GetBottom(95), cb);
 
                     document.Close();
                 }
@@ -106,13 +106,13 @@ namespace Report.Facturas
             table.AddCell(c_subtotal);
 
             //CELDA 2
-            PdfPCell PuntosFinal = new PdfPCell(new Phrase(new Chunk(importeLetra, font)));
-            PuntosFinal.Border = 0;
-            PuntosFinal.Colspan = 15;
+            PdfPCell celdaImporteLetra = new PdfPCell(new Phrase(new Chunk(importeLetra, font)));
+            celdaImporteLetra.Border = 0;
+            celdaImporteLetra.Colspan = 15;
             // Rowspan 5 covers the Descuento, I.V.A., I.E.P.S., rule and Total rows. The Total
             // Costo row lies below that span and must fill its own left half.
-            PuntosFinal.Rowspan = 5;
-            table.AddCell(PuntosFinal);
+            celdaImporteLetra.Rowspan = 5;
+            table.AddCell(celdaImporteLetra);
 
             il_texto = new PdfPCell(new Phrase(new Chunk("Descuento", fontbold)));
             il_texto.Border = 0;
