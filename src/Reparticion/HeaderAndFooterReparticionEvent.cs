@@ -77,10 +77,10 @@ namespace Report.Reparticion
 
                 // The null-conditional operator lets a missing DatosEmpresa format as an empty
                 // string instead of throwing.
-                Phrase spacing = new Phrase(String.Format("{0}", config.DatosEmpresa?.Nombre), BLACK_BOLD);
-                Phrase p = new Phrase(String.Format("{0} {1}", config.DatosEmpresa?.Calle, config.DatosEmpresa?.Colonia), BLACK);
-                Phrase Progeneral = new Phrase(String.Format("Repartición {0}", reparticion.Folio), BLACK);
-                Phrase Usuario = new Phrase(String.Format("{0} {1}", config.DatosEmpresa?.Localidad, config.DatosEmpresa?.Estado), BLACK);
+                Phrase nombreEmpresa = new Phrase(String.Format("{0}", config.DatosEmpresa?.Nombre), BLACK_BOLD);
+                Phrase direccionEmpresa = new Phrase(String.Format("{0} {1}", config.DatosEmpresa?.Calle, config.DatosEmpresa?.Colonia), BLACK);
+                Phrase folio = new Phrase(String.Format("Repartición {0}", reparticion.Folio), BLACK);
+                Phrase localidadEmpresa = new Phrase(String.Format("{0} {1}", config.DatosEmpresa?.Localidad, config.DatosEmpresa?.Estado), BLACK);
                 Phrase Copia = new Phrase(String.Format("C O P I A: "), BLACK);
 
                 //table design
@@ -94,17 +94,17 @@ namespace Report.Reparticion
                 cellLine.BorderWidthBottom = 0.5f;
                 cellLine.BorderColorBottom = BaseColor.BLACK;
 
-                PdfPCell cellName = new PdfPCell(spacing);
+                PdfPCell cellName = new PdfPCell(nombreEmpresa);
                 cellName.Colspan = 7;
 
-                PdfPCell cellEmpresa = new PdfPCell(p);
+                PdfPCell cellEmpresa = new PdfPCell(direccionEmpresa);
                 cellEmpresa.Colspan = 5;
 
-                PdfPCell cellCotizacion = new PdfPCell(Progeneral);
-                cellCotizacion.Colspan = 2;
+                PdfPCell cellFolio = new PdfPCell(folio);
+                cellFolio.Colspan = 2;
 
-                PdfPCell celLocalidad = new PdfPCell(Usuario);
-                celLocalidad.Colspan = 5;
+                PdfPCell cellLocalidad = new PdfPCell(localidadEmpresa);
+                cellLocalidad.Colspan = 5;
 
                 PdfPCell cellCopia = new PdfPCell(Copia);
                 cellCopia.Colspan = 2;
@@ -114,26 +114,26 @@ namespace Report.Reparticion
                 cb.EndText();
                 cellName.HorizontalAlignment = Element.ALIGN_CENTER;
                 cellEmpresa.HorizontalAlignment = Element.ALIGN_LEFT;
-                cellCotizacion.HorizontalAlignment = Element.ALIGN_LEFT;
-                celLocalidad.HorizontalAlignment = Element.ALIGN_LEFT;
+                cellFolio.HorizontalAlignment = Element.ALIGN_LEFT;
+                cellLocalidad.HorizontalAlignment = Element.ALIGN_LEFT;
                 cellCopia.HorizontalAlignment = Element.ALIGN_LEFT;
 
                 cellName.VerticalAlignment = Element.ALIGN_MIDDLE;
                 cellEmpresa.VerticalAlignment = Element.ALIGN_MIDDLE;
-                cellCotizacion.VerticalAlignment = Element.ALIGN_MIDDLE;
-                celLocalidad.VerticalAlignment = Element.ALIGN_MIDDLE;
+                cellFolio.VerticalAlignment = Element.ALIGN_MIDDLE;
+                cellLocalidad.VerticalAlignment = Element.ALIGN_MIDDLE;
                 cellCopia.VerticalAlignment = Element.ALIGN_MIDDLE;
 
                 cellName.Border = 0;
                 cellEmpresa.Border = 0;
-                cellCotizacion.Border = 0;
-                celLocalidad.Border = 0;
+                cellFolio.Border = 0;
+                cellLocalidad.Border = 0;
                 cellCopia.Border = 0;
 
                 tableFolio.AddCell(cellName);
                 tableFolio.AddCell(cellEmpresa);
-                tableFolio.AddCell(cellCotizacion);
-                tableFolio.AddCell(celLocalidad);
+                tableFolio.AddCell(cellFolio);
+                tableFolio.AddCell(cellLocalidad);
                 tableFolio.AddCell(cellCopia);
                 tableFolio.AddCell(cellLine);
                 //*************************************************
@@ -147,21 +147,21 @@ namespace Report.Reparticion
 
                 // Blank placeholder cells keep the 1+4+2 layout, so the right-hand column lines up
                 // with the folio column above.
-                PdfPCell cellUsuario = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellVacio0 = new PdfPCell(new Phrase("", BLACK));
                 PdfPCell cellTipoIdentificador = new PdfPCell(new Phrase("Tipo: Reparticion", BLACK));
 
                 PdfPCell0.Border = 0;
                 PdfPCell0.Colspan = 1;
 
 
-                cellUsuario.Border = 0;
-                cellUsuario.Colspan = 4;
+                cellVacio0.Border = 0;
+                cellVacio0.Colspan = 4;
 
                 cellTipoIdentificador.Border = 0;
                 cellTipoIdentificador.Colspan = 2;
 
                 tableFolio.AddCell(PdfPCell0);
-                tableFolio.AddCell(cellUsuario);
+                tableFolio.AddCell(cellVacio0);
                 tableFolio.AddCell(cellTipoIdentificador);
 
                 Paragraph paragraph1 = new Paragraph("");
@@ -170,7 +170,7 @@ namespace Report.Reparticion
                 PdfPCell pdfPCell1 = new PdfPCell(paragraph1);
 
 
-                PdfPCell cellVendedor = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellVacio1 = new PdfPCell(new Phrase("", BLACK));
                 // ToShortDateString uses the current culture, so the date format depends on the
                 // machine running the report.
                 PdfPCell cellFechaElab = new PdfPCell(new Phrase(String.Format("Fecha Elab: {0}",reparticion.FechaElaboracion.ToShortDateString()), BLACK));
@@ -180,14 +180,14 @@ namespace Report.Reparticion
                 pdfPCell1.Colspan = 1;
 
 
-                cellVendedor.Border = 0;
-                cellVendedor.Colspan = 4;
+                cellVacio1.Border = 0;
+                cellVacio1.Colspan = 4;
 
                 cellFechaElab.Border = 0;
                 cellFechaElab.Colspan = 2;
 
                 tableFolio.AddCell(pdfPCell1);
-                tableFolio.AddCell(cellVendedor);
+                tableFolio.AddCell(cellVacio1);
                 tableFolio.AddCell(cellFechaElab);
 
                 Paragraph paragraph2 = new Paragraph("");
@@ -196,23 +196,23 @@ namespace Report.Reparticion
                 PdfPCell pdfPCell2 = new PdfPCell(paragraph2);
 
 
-                PdfPCell cellInternet = new PdfPCell(new Phrase("", BLACK));
-                PdfPCell cellUltimaCompra = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellVacio2 = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellDerecha2 = new PdfPCell(new Phrase("", BLACK));
 
 
                 pdfPCell2.Border = 0;
                 pdfPCell2.Colspan = 1;
 
 
-                cellInternet.Border = 0;
-                cellInternet.Colspan = 4;
+                cellVacio2.Border = 0;
+                cellVacio2.Colspan = 4;
 
-                cellUltimaCompra.Border = 0;
-                cellUltimaCompra.Colspan = 2;
+                cellDerecha2.Border = 0;
+                cellDerecha2.Colspan = 2;
 
                 tableFolio.AddCell(pdfPCell2);
-                tableFolio.AddCell(cellInternet);
-                tableFolio.AddCell(cellUltimaCompra);
+                tableFolio.AddCell(cellVacio2);
+                tableFolio.AddCell(cellDerecha2);
 
                 Paragraph paragraph3 = new Paragraph("");
                 paragraph3.Add(new Chunk(glue));
@@ -220,22 +220,22 @@ namespace Report.Reparticion
                 PdfPCell pdfPCell3 = new PdfPCell(paragraph3);
 
 
-                PdfPCell cellVigencia = new PdfPCell(new Phrase("", BLACK));
-                PdfPCell cellDocPreimpreso = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellVacio3 = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellDerecha3 = new PdfPCell(new Phrase("", BLACK));
 
                 pdfPCell3.Border = 0;
                 pdfPCell3.Colspan = 1;
 
 
-                cellVigencia.Border = 0;
-                cellVigencia.Colspan = 4;
+                cellVacio3.Border = 0;
+                cellVacio3.Colspan = 4;
 
-                cellDocPreimpreso.Border = 0;
-                cellDocPreimpreso.Colspan = 2;
+                cellDerecha3.Border = 0;
+                cellDerecha3.Colspan = 2;
 
                 tableFolio.AddCell(pdfPCell3);
-                tableFolio.AddCell(cellVigencia);
-                tableFolio.AddCell(cellDocPreimpreso);
+                tableFolio.AddCell(cellVacio3);
+                tableFolio.AddCell(cellDerecha3);
 
                 Paragraph paragraph4 = new Paragraph("");
                 paragraph4.Add(new Chunk(glue));
@@ -243,23 +243,23 @@ namespace Report.Reparticion
                 PdfPCell pdfPCell4 = new PdfPCell(paragraph4);
 
 
-                PdfPCell cellProcesado = new PdfPCell(new Phrase("", BLACK));
-                PdfPCell cellAdminist= new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellVacio4 = new PdfPCell(new Phrase("", BLACK));
+                PdfPCell cellDerecha4= new PdfPCell(new Phrase("", BLACK));
 
 
                 pdfPCell4.Border = 0;
                 pdfPCell4.Colspan =1;
 
 
-                cellProcesado.Border = 0;
-                cellProcesado.Colspan =4;
+                cellVacio4.Border = 0;
+                cellVacio4.Colspan =4;
 
-                cellAdminist.Border = 0;
-                cellAdminist.Colspan =2;
+                cellDerecha4.Border = 0;
+                cellDerecha4.Colspan =2;
 
                 tableFolio.AddCell(pdfPCell4);
-                tableFolio.AddCell(cellProcesado);
-                tableFolio.AddCell(cellAdminist);
+                tableFolio.AddCell(cellVacio4);
+                tableFolio.AddCell(cellDerecha4);
 
 
                 // TotalWidth is what WriteSelectedRows uses; with Letter width 612 the table is

@@ -21,11 +21,11 @@ namespace Report.Reparticion
         /// </summary>
         public Boolean build(AltaReparticionMercancia reparticion, Configuracion config, string path)
         {
-            bool fac = false;
+            bool result = false;
 
             // FileMode.Create overwrites an existing file, and FileShare.None blocks other readers
             // until the file is closed.
-            using (FileStream ms = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None))
+            using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 // Negative left and right margins widen the flowing table beyond the page edges;
                 // the 170 top and 110 bottom margins leave room for the header event and the
@@ -33,7 +33,7 @@ namespace Report.Reparticion
                 using (Document doc = new Document(PageSize.LETTER, -30, -30, 170, 110))
                 {
                     //instanciando
-                    PdfWriter writer = PdfWriter.GetInstance(doc, ms);
+                    PdfWriter writer = PdfWriter.GetInstance(doc, fs);
 
                     // The event must be attached before Open so that OnOpenDocument runs and sets
                     // up its font and templates.
@@ -61,10 +61,10 @@ namespace Report.Reparticion
                 }
                 // Set after the document is closed and the PDF is complete, and before the file
                 // stream is disposed.
-                fac = true;
+                result = true;
 
             }
-            return fac;
+            return result;
         }
         /// <summary>
         /// A 30-column grid: the left 15 columns hold the notes and the amount in words, the right
@@ -158,10 +158,10 @@ namespace Report.Reparticion
 
             // This span applies to no added cell, because breakLine2 is not added again.
             breakLine2.Colspan = 15;
-            PdfPCell paracialTotal = new PdfPCell(new Phrase(new Chunk(":$", footerFontBold)));
-            paracialTotal.Border = 0;
-            paracialTotal.Colspan = 2;
-            paracialTotal.HorizontalAlignment = PdfPCell.ALIGN_RIGHT;
+            PdfPCell signoPesos = new PdfPCell(new Phrase(new Chunk(":$", footerFontBold)));
+            signoPesos.Border = 0;
+            signoPesos.Colspan = 2;
+            signoPesos.HorizontalAlignment = PdfPCell.ALIGN_RIGHT;
             subtotal = new PdfPCell(new Phrase(new Chunk("Total", footerFontBold)));
             subtotal.Border = 0;
             subtotal.Colspan = 5;
@@ -169,7 +169,7 @@ namespace Report.Reparticion
             subtotalvalor.Border = 0;
             subtotalvalor.Colspan = 8;
             table.AddCell(subtotal);
-            table.AddCell(paracialTotal);
+            table.AddCell(signoPesos);
             table.AddCell(subtotalvalor);
 
             return table;
@@ -217,15 +217,6 @@ namespace Report.Reparticion
             table.AddCell(breakLine);
             foreach (AltaReparticionMercancia_Producto producto in productos)
             {
-                // The case size is clamped to at least 1 so it never yields a zero or fractional
-                // factor; it is not used in the rows below.
-                var multiplicador = 1f;
-                if (producto.UnidadEmpaque >=1f)
-                {
-                    multiplicador = producto.UnidadEmpaque;
-                }
-
-
                 cell = new PdfPCell(new Phrase(new Chunk(producto.Producto, bodyFontNormal)));
                 cell.Border = 0;
                 cell.Colspan = 2;
@@ -236,7 +227,7 @@ namespace Report.Reparticion
 
                 table.AddCell(cell);
                 table.AddCell(cell2);
-                // The raw UnidadEmpaque is printed, not the clamped value.
+                // UnidadEmpaque is printed as it is, with no number format.
                 table.AddCell(new Phrase(new Chunk(producto.UnidadEmpaque.ToString(), bodyFontNormal)));
                 table.AddCell(new Phrase(new Chunk(producto.LineaProducto, bodyFontNormal)));
                 table.AddCell(new Phrase(new Chunk(producto.Proveedor1, bodyFontNormal)));
