@@ -64,7 +64,7 @@ namespace Report
             ConvertNumberToLetter convertNumber = new ConvertNumberToLetter();
             // The total is converted to double only for the words conversion; the numeric total
             // below is formatted from the original value.
-            string total = convertNumber.parse((double)ordenCompra.CalculoTotal);
+            string totalEnLetra = convertNumber.parse((double)ordenCompra.CalculoTotal);
 
 
             PdfPCell footerPtable = new PdfPCell(new Phrase(new Chunk("", fuente_footer)));
@@ -100,7 +100,7 @@ namespace Report
             tabla1.AddCell(c13);
             tabla1.AddCell(c14);
 
-            PdfPCell c15 = new PdfPCell(new Phrase(new Chunk(total, fuente1)));
+            PdfPCell c15 = new PdfPCell(new Phrase(new Chunk(totalEnLetra, fuente1)));
             c15.Border = 0;
             c15.Colspan = 15;
             // Spans five rows so the amount in words sits beside the Descuento, I.V.A., I.E.P.S.,
@@ -209,15 +209,15 @@ namespace Report
             {
                 // Box cost is the pack unit times the unit cost, e.g. 12 × 3.50 = 42.00.
                 float costoCaja = producto.UnidadEmpaque * producto.CostoPorUnidad;
-                float factorCosto = 1;
+                float unidadEmpaque = 1;
                 // Pack units below 1, including 0, fall back to a divisor of 1, avoiding division
                 // by zero; then boxes equal pieces.
                 if(producto.UnidadEmpaque >= 1)
                 {
-                    factorCosto = producto.UnidadEmpaque;
+                    unidadEmpaque = producto.UnidadEmpaque;
                 }
                 // Partial boxes round up: 25 pieces with a pack unit of 12 gives 3 boxes.
-                double cantidadCaja = Math.Ceiling((double)producto.Cantidad / factorCosto);
+                double cantidadCaja = Math.Ceiling((double)producto.Cantidad / unidadEmpaque);
                 
 
                 c1 = new PdfPCell(new Phrase(new Chunk(producto.Clave, fuente1)));
