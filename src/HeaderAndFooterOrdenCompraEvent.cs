@@ -57,11 +57,10 @@ namespace Report
         {
             base.OnEndPage(writer, document);
             var titleFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-            var titleBoldFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
             var titleBoldFontBig = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
             // A 3pt white space gives the underline row a minimal height; only its bottom border
             // shows.
-            var titleBoldFontBigWhite = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 3, iTextSharp.text.Font.NORMAL, BaseColor.WHITE);
+            var titleSmallWhiteFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 3, iTextSharp.text.Font.NORMAL, BaseColor.WHITE);
             // The null-conditional operator renders a missing company record as empty text rather
             // than throwing, but config itself must not be null.
             Phrase phraseNombreEmpresa = new Phrase($"{config.DatosEmpresa?.Nombre}", titleBoldFontBig);
@@ -72,7 +71,7 @@ namespace Report
             // Every row's colspans must total 7 (1+4+2 for supplier rows, 5+2 for address rows); a
             // short row is left incomplete and not drawn by WriteSelectedRows.
             PdfPTable tableLayout = new PdfPTable(7);
-            PdfPCell underLine = new PdfPCell(new Phrase(" ", titleBoldFontBigWhite));
+            PdfPCell underLine = new PdfPCell(new Phrase(" ", titleSmallWhiteFont));
             underLine.Colspan = 7;
             underLine.Border = 0;
             underLine.BorderWidthBottom = 0.5f;

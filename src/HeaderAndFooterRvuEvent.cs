@@ -54,11 +54,11 @@ namespace Report
         {
             base.OnEndPage(writer, document);
             var titleFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-            var titleBoldFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
+            var titleItalicFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
             var titleBoldFontBig = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 17, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
             Phrase phraseNombreEmpresa = new Phrase("Empresa Ejemplo", titleBoldFontBig);
-            Phrase phraseNombreReporte = new Phrase(NombreReporte, titleBoldFont);
-            Phrase phraseFecha = new Phrase(DateTime.Today.ToShortDateString(), titleBoldFont);
+            Phrase phraseNombreReporte = new Phrase(NombreReporte, titleItalicFont);
+            Phrase phraseFecha = new Phrase(DateTime.Today.ToShortDateString(), titleItalicFont);
             Phrase phraseIntervalo = new Phrase($"Del {StarDate.ToShortDateString()} Al {EndDate.ToShortDateString()}", titleFont);
             Phrase phraseSucursal = new Phrase($"SUC: {Sucursal}", titleFont);
             PdfPTable tableLayout = new PdfPTable(3);

@@ -61,7 +61,6 @@ namespace Report.Bup
             {
                 base.OnEndPage(writer, document);
                 iTextSharp.text.Font FONT = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-                iTextSharp.text.Font FONTB = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.ITALIC, BaseColor.BLACK);
                 iTextSharp.text.Font FONTC = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 12, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
                 iTextSharp.text.Font xtrasmall = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 3, iTextSharp.text.Font.NORMAL, BaseColor.WHITE);
 

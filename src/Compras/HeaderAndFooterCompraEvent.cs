@@ -68,7 +68,6 @@ namespace Report.Compras
                 base.OnEndPage(writer, document);
                 //Creamos fuentes
                 Font titulo = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font tituloItalic = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC, BaseColor.BLACK);
                 Font tituloBold = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 // 3 pt white text gives the separator row almost no height, so only its 0.5 pt
                 // black bottom border shows.

@@ -70,7 +70,6 @@ namespace Report.Compras
                 base.OnEndPage(writer, document);
                 //Creamos fuentes
                 Font titulo = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font tituloItalic = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC, BaseColor.BLACK);
                 Font tituloBold = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 // 3 pt white text keeps the separator row almost empty, so only its 0.5 pt bottom
                 // border shows as a line.

@@ -84,7 +84,6 @@ namespace Report.Compras
                 base.OnEndPage(writer, document);
 
                 Font normal = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font italic = new Font(Font.FontFamily.HELVETICA, 12, (Font.ITALIC), BaseColor.BLACK);
                 Font bold = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 // White 3-point text makes the spacer row a thin, invisible-text line whose only
                 // visible part is its bottom border.

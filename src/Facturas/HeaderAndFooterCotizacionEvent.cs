@@ -83,7 +83,6 @@ namespace Report.Facturas
                 // Fonts and the whole table are rebuilt on each page end, so every page repeats
                 // the same header.
                 Font black = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font blackI = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC, BaseColor.BLACK);
                 Font blackBb = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 // The 3 pt white font keeps the spacer row almost invisible and very short, so in
                 // practice only its bottom border shows as a rule.

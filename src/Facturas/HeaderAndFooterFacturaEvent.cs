@@ -75,8 +75,6 @@ namespace Report.Facturas
                 base.OnEndPage(writer, document);
 
                 Font fontReg = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font fontNeg = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC
-                , BaseColor.BLACK);
                 Font fontNegCap = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 Font fontWhite = new Font(Font.FontFamily.HELVETICA, 3, Font.NORMAL, BaseColor.WHITE);
                 // The null-conditional operators turn a missing DatosEmpresa into empty text

@@ -76,8 +76,6 @@ namespace Report.Facturas
                 base.OnEndPage(writer, document);
 
                 Font fontReg = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font fontNeg = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC
-                , BaseColor.BLACK);
                 Font fontNegCap = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 Font fontWhite = new Font(Font.FontFamily.HELVETICA, 3, Font.NORMAL, BaseColor.WHITE);
                 // A missing DatosEmpresa becomes empty text. A null remision still throws, and

@@ -71,7 +71,6 @@ namespace Report.Reparticion
             {
                 base.OnEndPage(writer, document);
                 Font BLACK = new Font(Font.FontFamily.HELVETICA, 12, Font.NORMAL, BaseColor.BLACK);
-                Font BLACK_ITALIC = new Font(Font.FontFamily.HELVETICA, 12, Font.ITALIC, BaseColor.BLACK);
                 Font BLACK_BOLD = new Font(Font.FontFamily.HELVETICA, 12, Font.BOLD, BaseColor.BLACK);
                 Font WHITE_TINY = new Font(Font.FontFamily.HELVETICA, 3, Font.NORMAL, BaseColor.WHITE);
 
