@@ -29,8 +29,8 @@ namespace Report.Bup
 
                     iTextSharp.text.pdf.PdfContentByte cb = writer.DirectContent;
 
-                    PdfPTable e = printTable(bup, pageSize);
-                    document.Add(e);
+                    PdfPTable table = printTable(bup, pageSize);
+                    document.Add(table);
 
 
 

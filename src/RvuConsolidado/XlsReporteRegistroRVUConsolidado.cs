@@ -191,107 +191,107 @@ namespace Report.RvuConsolidado
             // One array row per record and one slot per column, from A onward. Index 0 lands in
             // column A, and index 87 is the 88th column, CJ, matching the titles written in
             // header().
-            object[,] bytes = new object[registros.Count, 88];
+            object[,] data = new object[registros.Count, 88];
             int index = 0;
             foreach (var registro in registros)
             {
                 // The report range dates repeat on every row, so each row still shows its period
                 // when sorted or copied on its own.
-                bytes[index, 0] = string.Format("{0}", from.ToShortDateString());
-                bytes[index, 1] = string.Format("{0}", to.ToShortDateString());
+                data[index, 0] = string.Format("{0}", from.ToShortDateString());
+                data[index, 1] = string.Format("{0}", to.ToShortDateString());
                 // Every value is turned into text with string.Format, so numbers reach the sheet
                 // as strings. A null field becomes an empty cell text.
-                bytes[index, 2] = string.Format("{0}", registro.Codigo);
-                bytes[index, 3] = string.Format("{0}", registro.Descripcion);
-                bytes[index, 4] = string.Format("{0}", registro.DD);
-                bytes[index, 5] = string.Format("{0}", registro.Linea);
-                bytes[index, 6] = string.Format("{0}", registro.Lin);
-                bytes[index, 7] = string.Format("{0}", registro.Familia);
-                bytes[index, 8] = string.Format("{0}", registro.Proveedor);
-                bytes[index, 9] = string.Format("{0}", registro.CostoUltimo);
+                data[index, 2] = string.Format("{0}", registro.Codigo);
+                data[index, 3] = string.Format("{0}", registro.Descripcion);
+                data[index, 4] = string.Format("{0}", registro.DD);
+                data[index, 5] = string.Format("{0}", registro.Linea);
+                data[index, 6] = string.Format("{0}", registro.Lin);
+                data[index, 7] = string.Format("{0}", registro.Familia);
+                data[index, 8] = string.Format("{0}", registro.Proveedor);
+                data[index, 9] = string.Format("{0}", registro.CostoUltimo);
                 // Indexes 10 to 35 take the SucCM branch figures, in the same order as titles K to
                 // AJ.
-                bytes[index, 10] = string.Format("{0}", registro.SucCM.SUC_Cto_Vta);//Cto_Vta 
-                bytes[index, 11] = string.Format("{0}", registro.SucCM.SUC_Cto_Md);//Cto_Md 
-                bytes[index, 12] = string.Format("{0}", registro.SucCM.SUC_Cto_Ci);//Cto_Ci 
-                bytes[index, 13] = string.Format("{0}", registro.SucCM.SUC_Cto_Falt);//Cto_Falt 
-                bytes[index, 14] = string.Format("{0}", registro.SucCM.SUC_Cto_Total);//Cto_Total 
-                bytes[index, 15] = string.Format("{0}", registro.SucCM.SUC_Vta_Neta);//Vta_Neta
-                bytes[index, 16] = string.Format("{0}", registro.SucCM.SUC_Util_Op);//Util_Op 
-                bytes[index, 17] = string.Format("{0}", registro.SucCM.SUC_Mg_Op);//Mg_Op 
-                bytes[index, 18] = string.Format("{0}", registro.SucCM.SUC_Util_Neta);//Util_Neta 
-                bytes[index, 19] = string.Format("{0}", registro.SucCM.SUC_Mg_Neto);//Mg_Neto 
-                bytes[index, 20] = string.Format("{0}", registro.SucCM.SUC_Cant);//Cant
-                bytes[index, 21] = string.Format("{0}", registro.SucCM.SUC_Existencia);//Existencia 
-                bytes[index, 22] = string.Format("{0}", registro.SucCM.SUC_Rotacion);//Rotacion 
-                bytes[index, 23] = string.Format("{0}", registro.SucCM.SUC_Cto_Unitario);//Cto Unitario
-                bytes[index, 24] = string.Format("{0}", registro.SucCM.SUC_Vta_Rvu_Periodo);//Vta Rvu_Periodo 
-                bytes[index, 25] = string.Format("{0}", registro.SucCM.SUC_Cto_Falt_AntesInventario);//Cto Falt Antes Inventario 
-                bytes[index, 26] = string.Format("{0}", registro.SucCM.SUC_DifImporte2doConteo);
-                bytes[index, 27] = string.Format("{0}", registro.SucCM.SUC_Cto_Falt_DespuesInventario);
-                bytes[index, 28] = string.Format("{0}", registro.SucCM.CtoFaltante_Entre_VtaPeriodo);
-                bytes[index, 29] = string.Format("{0}", registro.SucCM.CtoFaltEntreCtoInventarioGral);
-                bytes[index, 30] = string.Format("{0}", registro.SucCM.SUC_Pzas_Vendidas);
-                bytes[index, 31] = string.Format("{0}", registro.SucCM.SUC_Pzas_MermadasPrevioInventarioGral);
-                bytes[index, 32] = string.Format("{0}", registro.SucCM.SUC_Pzas_MermadasInventarioFisico);
-                bytes[index, 33] = string.Format("{0}", registro.SucCM.SUC_MermasTotalesPeriodo);
-                bytes[index, 34] = string.Format("{0}", registro.SucCM.SUC_MermasPeriodoEntreVtaPeriodo);
-                bytes[index, 35] = string.Format("{0}", registro.SucCM.SUC_MermasRegRotativo_VS_MermaInventarioGral);
+                data[index, 10] = string.Format("{0}", registro.SucCM.SUC_Cto_Vta);//Cto_Vta 
+                data[index, 11] = string.Format("{0}", registro.SucCM.SUC_Cto_Md);//Cto_Md 
+                data[index, 12] = string.Format("{0}", registro.SucCM.SUC_Cto_Ci);//Cto_Ci 
+                data[index, 13] = string.Format("{0}", registro.SucCM.SUC_Cto_Falt);//Cto_Falt 
+                data[index, 14] = string.Format("{0}", registro.SucCM.SUC_Cto_Total);//Cto_Total 
+                data[index, 15] = string.Format("{0}", registro.SucCM.SUC_Vta_Neta);//Vta_Neta
+                data[index, 16] = string.Format("{0}", registro.SucCM.SUC_Util_Op);//Util_Op 
+                data[index, 17] = string.Format("{0}", registro.SucCM.SUC_Mg_Op);//Mg_Op 
+                data[index, 18] = string.Format("{0}", registro.SucCM.SUC_Util_Neta);//Util_Neta 
+                data[index, 19] = string.Format("{0}", registro.SucCM.SUC_Mg_Neto);//Mg_Neto 
+                data[index, 20] = string.Format("{0}", registro.SucCM.SUC_Cant);//Cant
+                data[index, 21] = string.Format("{0}", registro.SucCM.SUC_Existencia);//Existencia 
+                data[index, 22] = string.Format("{0}", registro.SucCM.SUC_Rotacion);//Rotacion 
+                data[index, 23] = string.Format("{0}", registro.SucCM.SUC_Cto_Unitario);//Cto Unitario
+                data[index, 24] = string.Format("{0}", registro.SucCM.SUC_Vta_Rvu_Periodo);//Vta Rvu_Periodo 
+                data[index, 25] = string.Format("{0}", registro.SucCM.SUC_Cto_Falt_AntesInventario);//Cto Falt Antes Inventario 
+                data[index, 26] = string.Format("{0}", registro.SucCM.SUC_DifImporte2doConteo);
+                data[index, 27] = string.Format("{0}", registro.SucCM.SUC_Cto_Falt_DespuesInventario);
+                data[index, 28] = string.Format("{0}", registro.SucCM.CtoFaltante_Entre_VtaPeriodo);
+                data[index, 29] = string.Format("{0}", registro.SucCM.CtoFaltEntreCtoInventarioGral);
+                data[index, 30] = string.Format("{0}", registro.SucCM.SUC_Pzas_Vendidas);
+                data[index, 31] = string.Format("{0}", registro.SucCM.SUC_Pzas_MermadasPrevioInventarioGral);
+                data[index, 32] = string.Format("{0}", registro.SucCM.SUC_Pzas_MermadasInventarioFisico);
+                data[index, 33] = string.Format("{0}", registro.SucCM.SUC_MermasTotalesPeriodo);
+                data[index, 34] = string.Format("{0}", registro.SucCM.SUC_MermasPeriodoEntreVtaPeriodo);
+                data[index, 35] = string.Format("{0}", registro.SucCM.SUC_MermasRegRotativo_VS_MermaInventarioGral);
                 // Indexes 36 to 61 take the SucCB figures, one per column from AK to BJ.
-                bytes[index, 36] = string.Format("{0}", registro.SucCB.SUC_Cto_Vta);//AK 
-                bytes[index, 37] = string.Format("{0}", registro.SucCB.SUC_Cto_Md);//AL
-                bytes[index, 38] = string.Format("{0}", registro.SucCB.SUC_Cto_Ci);//AM
-                bytes[index, 39] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt);//AN
-                bytes[index, 40] = string.Format("{0}", registro.SucCB.SUC_Cto_Total);//AO
-                bytes[index, 41] = string.Format("{0}", registro.SucCB.SUC_Vta_Neta);//AP
-                bytes[index, 42] = string.Format("{0}", registro.SucCB.SUC_Util_Op);//AQ
-                bytes[index, 43] = string.Format("{0}", registro.SucCB.SUC_Mg_Op);//AR
-                bytes[index, 44] = string.Format("{0}", registro.SucCB.SUC_Util_Neta);//AS
-                bytes[index, 45] = string.Format("{0}", registro.SucCB.SUC_Mg_Neto);//AT
-                bytes[index, 46] = string.Format("{0}", registro.SucCB.SUC_Cant);//AU
-                bytes[index, 47] = string.Format("{0}", registro.SucCB.SUC_Existencia);//AV
-                bytes[index, 48] = string.Format("{0}", registro.SucCB.SUC_Rotacion);//AW
-                bytes[index, 49] = string.Format("{0}", registro.SucCB.SUC_Cto_Unitario);//AX
-                bytes[index, 50] = string.Format("{0}", registro.SucCB.SUC_Vta_Rvu_Periodo);//AY
-                bytes[index, 51] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt_AntesInventario);//AZ
-                bytes[index, 52] = string.Format("{0}", registro.SucCB.SUC_DifImporte2doConteo);//BA
-                bytes[index, 53] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt_DespuesInventario);//BB
-                bytes[index, 54] = string.Format("{0}", registro.SucCB.CtoFaltante_Entre_VtaPeriodo);//BC
-                bytes[index, 55] = string.Format("{0}", registro.SucCB.CtoFaltEntreCtoInventarioGral);//BD
-                bytes[index, 56] = string.Format("{0}", registro.SucCB.SUC_Pzas_Vendidas);//BE
-                bytes[index, 57] = string.Format("{0}", registro.SucCB.SUC_Pzas_MermadasPrevioInventarioGral);//BF
-                bytes[index, 58] = string.Format("{0}", registro.SucCB.SUC_Pzas_MermadasInventarioFisico);//BG
-                bytes[index, 59] = string.Format("{0}", registro.SucCB.SUC_MermasTotalesPeriodo);//BH
-                bytes[index, 60] = string.Format("{0}", registro.SucCB.SUC_MermasPeriodoEntreVtaPeriodo);//BI
-                bytes[index, 61] = string.Format("{0}", registro.SucCB.SUC_MermasRegRotativo_VS_MermaInventarioGral);
+                data[index, 36] = string.Format("{0}", registro.SucCB.SUC_Cto_Vta);//AK 
+                data[index, 37] = string.Format("{0}", registro.SucCB.SUC_Cto_Md);//AL
+                data[index, 38] = string.Format("{0}", registro.SucCB.SUC_Cto_Ci);//AM
+                data[index, 39] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt);//AN
+                data[index, 40] = string.Format("{0}", registro.SucCB.SUC_Cto_Total);//AO
+                data[index, 41] = string.Format("{0}", registro.SucCB.SUC_Vta_Neta);//AP
+                data[index, 42] = string.Format("{0}", registro.SucCB.SUC_Util_Op);//AQ
+                data[index, 43] = string.Format("{0}", registro.SucCB.SUC_Mg_Op);//AR
+                data[index, 44] = string.Format("{0}", registro.SucCB.SUC_Util_Neta);//AS
+                data[index, 45] = string.Format("{0}", registro.SucCB.SUC_Mg_Neto);//AT
+                data[index, 46] = string.Format("{0}", registro.SucCB.SUC_Cant);//AU
+                data[index, 47] = string.Format("{0}", registro.SucCB.SUC_Existencia);//AV
+                data[index, 48] = string.Format("{0}", registro.SucCB.SUC_Rotacion);//AW
+                data[index, 49] = string.Format("{0}", registro.SucCB.SUC_Cto_Unitario);//AX
+                data[index, 50] = string.Format("{0}", registro.SucCB.SUC_Vta_Rvu_Periodo);//AY
+                data[index, 51] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt_AntesInventario);//AZ
+                data[index, 52] = string.Format("{0}", registro.SucCB.SUC_DifImporte2doConteo);//BA
+                data[index, 53] = string.Format("{0}", registro.SucCB.SUC_Cto_Falt_DespuesInventario);//BB
+                data[index, 54] = string.Format("{0}", registro.SucCB.CtoFaltante_Entre_VtaPeriodo);//BC
+                data[index, 55] = string.Format("{0}", registro.SucCB.CtoFaltEntreCtoInventarioGral);//BD
+                data[index, 56] = string.Format("{0}", registro.SucCB.SUC_Pzas_Vendidas);//BE
+                data[index, 57] = string.Format("{0}", registro.SucCB.SUC_Pzas_MermadasPrevioInventarioGral);//BF
+                data[index, 58] = string.Format("{0}", registro.SucCB.SUC_Pzas_MermadasInventarioFisico);//BG
+                data[index, 59] = string.Format("{0}", registro.SucCB.SUC_MermasTotalesPeriodo);//BH
+                data[index, 60] = string.Format("{0}", registro.SucCB.SUC_MermasPeriodoEntreVtaPeriodo);//BI
+                data[index, 61] = string.Format("{0}", registro.SucCB.SUC_MermasRegRotativo_VS_MermaInventarioGral);
                 // Indexes 62 to 87 take the SucFM figures, in the same order as 36 to 61, under
                 // titles BK to CJ.
-                bytes[index, 62] = string.Format("{0}", registro.SucFM.SUC_Cto_Vta);//Cto_Vta 
-                bytes[index, 63] = string.Format("{0}", registro.SucFM.SUC_Cto_Md);//Cto_Md 
-                bytes[index, 64] = string.Format("{0}", registro.SucFM.SUC_Cto_Ci);//Cto_Ci 
-                bytes[index, 65] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt);//Cto_Falt 
-                bytes[index, 66] = string.Format("{0}", registro.SucFM.SUC_Cto_Total);//Cto_Total 
-                bytes[index, 67] = string.Format("{0}", registro.SucFM.SUC_Vta_Neta);//Vta_Neta 
-                bytes[index, 68] = string.Format("{0}", registro.SucFM.SUC_Util_Op);//Util_Op 
-                bytes[index, 69] = string.Format("{0}", registro.SucFM.SUC_Mg_Op);//Mg_Op 
-                bytes[index, 70] = string.Format("{0}", registro.SucFM.SUC_Util_Neta);//Util_Neta 
-                bytes[index, 71] = string.Format("{0}", registro.SucFM.SUC_Mg_Neto);//Mg_Neto 
-                bytes[index, 72] = string.Format("{0}", registro.SucFM.SUC_Cant);//Cant 
-                bytes[index, 73] = string.Format("{0}", registro.SucFM.SUC_Existencia);//Existencia 
-                bytes[index, 74] = string.Format("{0}", registro.SucFM.SUC_Rotacion);//Rotacion 
-                bytes[index, 75] = string.Format("{0}", registro.SucFM.SUC_Cto_Unitario);//Cto Unitario 
-                bytes[index, 76] = string.Format("{0}", registro.SucFM.SUC_Vta_Rvu_Periodo);//Vta Rvu_Periodo 
-                bytes[index, 77] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt_AntesInventario);//Cto Falt Antes Inventario
-                bytes[index, 78] = string.Format("{0}", registro.SucFM.SUC_DifImporte2doConteo);
-                bytes[index, 79] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt_DespuesInventario);
-                bytes[index, 80] = string.Format("{0}", registro.SucFM.CtoFaltante_Entre_VtaPeriodo);
-                bytes[index, 81] = string.Format("{0}", registro.SucFM.CtoFaltEntreCtoInventarioGral);
-                bytes[index, 82] = string.Format("{0}", registro.SucFM.SUC_Pzas_Vendidas);
-                bytes[index, 83] = string.Format("{0}", registro.SucFM.SUC_Pzas_MermadasPrevioInventarioGral);
-                bytes[index, 84] = string.Format("{0}", registro.SucFM.SUC_Pzas_MermadasInventarioFisico);
-                bytes[index, 85] = string.Format("{0}", registro.SucFM.SUC_MermasTotalesPeriodo);
-                bytes[index, 86] = string.Format("{0}", registro.SucFM.SUC_MermasPeriodoEntreVtaPeriodo);
-                bytes[index, 87] = string.Format("{0}", registro.SucFM.SUC_MermasRegRotativo_VS_MermaInventarioGral);
+                data[index, 62] = string.Format("{0}", registro.SucFM.SUC_Cto_Vta);//Cto_Vta 
+                data[index, 63] = string.Format("{0}", registro.SucFM.SUC_Cto_Md);//Cto_Md 
+                data[index, 64] = string.Format("{0}", registro.SucFM.SUC_Cto_Ci);//Cto_Ci 
+                data[index, 65] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt);//Cto_Falt 
+                data[index, 66] = string.Format("{0}", registro.SucFM.SUC_Cto_Total);//Cto_Total 
+                data[index, 67] = string.Format("{0}", registro.SucFM.SUC_Vta_Neta);//Vta_Neta 
+                data[index, 68] = string.Format("{0}", registro.SucFM.SUC_Util_Op);//Util_Op 
+                data[index, 69] = string.Format("{0}", registro.SucFM.SUC_Mg_Op);//Mg_Op 
+                data[index, 70] = string.Format("{0}", registro.SucFM.SUC_Util_Neta);//Util_Neta 
+                data[index, 71] = string.Format("{0}", registro.SucFM.SUC_Mg_Neto);//Mg_Neto 
+                data[index, 72] = string.Format("{0}", registro.SucFM.SUC_Cant);//Cant 
+                data[index, 73] = string.Format("{0}", registro.SucFM.SUC_Existencia);//Existencia 
+                data[index, 74] = string.Format("{0}", registro.SucFM.SUC_Rotacion);//Rotacion 
+                data[index, 75] = string.Format("{0}", registro.SucFM.SUC_Cto_Unitario);//Cto Unitario 
+                data[index, 76] = string.Format("{0}", registro.SucFM.SUC_Vta_Rvu_Periodo);//Vta Rvu_Periodo 
+                data[index, 77] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt_AntesInventario);//Cto Falt Antes Inventario
+                data[index, 78] = string.Format("{0}", registro.SucFM.SUC_DifImporte2doConteo);
+                data[index, 79] = string.Format("{0}", registro.SucFM.SUC_Cto_Falt_DespuesInventario);
+                data[index, 80] = string.Format("{0}", registro.SucFM.CtoFaltante_Entre_VtaPeriodo);
+                data[index, 81] = string.Format("{0}", registro.SucFM.CtoFaltEntreCtoInventarioGral);
+                data[index, 82] = string.Format("{0}", registro.SucFM.SUC_Pzas_Vendidas);
+                data[index, 83] = string.Format("{0}", registro.SucFM.SUC_Pzas_MermadasPrevioInventarioGral);
+                data[index, 84] = string.Format("{0}", registro.SucFM.SUC_Pzas_MermadasInventarioFisico);
+                data[index, 85] = string.Format("{0}", registro.SucFM.SUC_MermasTotalesPeriodo);
+                data[index, 86] = string.Format("{0}", registro.SucFM.SUC_MermasPeriodoEntreVtaPeriodo);
+                data[index, 87] = string.Format("{0}", registro.SucFM.SUC_MermasRegRotativo_VS_MermaInventarioGral);
                 // The array row advances once per record, so the list order is the row order in
                 // the sheet.
                 index++;
@@ -300,7 +300,7 @@ namespace Report.RvuConsolidado
             // header() must run first. The last row is row + Count - 1. For example, 3 records
             // starting at row 6 fill rows 6 to 8. With an empty list the last row is one above the
             // first.
-            xlsWriter.writeInRange(row, 1, row + registros.Count - 1, 88, bytes);
+            xlsWriter.writeInRange(row, 1, row + registros.Count - 1, 88, data);
         }
     }
 }
