@@ -91,78 +91,78 @@ namespace Report
 
                 csvStream.Write(newline);
 
-                foreach (Inve minve in inves)
+                foreach (Inve inve in inves)
                 {
                     // The date is followed by a bare comma while every later field uses ", ".
                     csvStream.Write(dateBuilding + ",");
 
-                    csvStream.Write(minve.CVE_ART + ", ");
+                    csvStream.Write(inve.CVE_ART + ", ");
                     // Only DESCR has commas removed (deleted, not replaced by spaces); a comma in
                     // any other field adds a column.
-                    csvStream.Write(minve.DESCR.Replace(",", "") + ", ");
-                    csvStream.Write(minve.LIN_PROD + ", ");
-                    csvStream.Write(minve.CON_SERIE + ", ");
-                    csvStream.Write(minve.UNI_MED + ", ");
+                    csvStream.Write(inve.DESCR.Replace(",", "") + ", ");
+                    csvStream.Write(inve.LIN_PROD + ", ");
+                    csvStream.Write(inve.CON_SERIE + ", ");
+                    csvStream.Write(inve.UNI_MED + ", ");
 
-                    csvStream.Write(minve.UNI_EMP + ", ");
-                    csvStream.Write(minve.CTRL_ALM + ", ");
-                    csvStream.Write(minve.TIEM_SURT + ", ");
-                    csvStream.Write(minve.STOCK_MIN + ", ");
-                    csvStream.Write(minve.STOCK_MAX + ", ");
+                    csvStream.Write(inve.UNI_EMP + ", ");
+                    csvStream.Write(inve.CTRL_ALM + ", ");
+                    csvStream.Write(inve.TIEM_SURT + ", ");
+                    csvStream.Write(inve.STOCK_MIN + ", ");
+                    csvStream.Write(inve.STOCK_MAX + ", ");
 
-                    csvStream.Write(minve.TIP_COSTEO + ", ");
-                    csvStream.Write(minve.NUM_MON + ", ");
+                    csvStream.Write(inve.TIP_COSTEO + ", ");
+                    csvStream.Write(inve.NUM_MON + ", ");
                     // Dates and decimals use the current culture's format, so a comma decimal
                     // separator would break the column count.
-                    csvStream.Write(minve.FCH_ULTCOM + ", ");
-                    csvStream.Write(minve.COMP_X_REC + ", ");
-                    csvStream.Write(minve.FCH_ULTVTA + ", ");
+                    csvStream.Write(inve.FCH_ULTCOM + ", ");
+                    csvStream.Write(inve.COMP_X_REC + ", ");
+                    csvStream.Write(inve.FCH_ULTVTA + ", ");
 
-                    csvStream.Write(minve.PEND_SURT + ", ");
-                    csvStream.Write(minve.EXIST + ", ");
-                    csvStream.Write(minve.COSTO_PROM + ", ");
-                    csvStream.Write(minve.ULT_COSTO + ", ");
+                    csvStream.Write(inve.PEND_SURT + ", ");
+                    csvStream.Write(inve.EXIST + ", ");
+                    csvStream.Write(inve.COSTO_PROM + ", ");
+                    csvStream.Write(inve.ULT_COSTO + ", ");
 
-                    csvStream.Write(minve.CVE_OBS + ", ");
-                    csvStream.Write(minve.TIPO_ELE + ", ");
+                    csvStream.Write(inve.CVE_OBS + ", ");
+                    csvStream.Write(inve.TIPO_ELE + ", ");
 
-                    csvStream.Write(minve.UNI_ALT + ", ");
-                    csvStream.Write(minve.FAC_CONV + ", ");
-                    csvStream.Write(minve.APART + ", ");
-                    csvStream.Write(minve.CON_LOTE + ", ");
-                    csvStream.Write(minve.CON_PEDIMENTO + ", ");
+                    csvStream.Write(inve.UNI_ALT + ", ");
+                    csvStream.Write(inve.FAC_CONV + ", ");
+                    csvStream.Write(inve.APART + ", ");
+                    csvStream.Write(inve.CON_LOTE + ", ");
+                    csvStream.Write(inve.CON_PEDIMENTO + ", ");
 
-                    csvStream.Write(minve.PESO + ", ");
-                    csvStream.Write(minve.VOLUMEN + ", ");
-                    csvStream.Write(minve.CVE_ESQIMPU + ", ");
-                    csvStream.Write(minve.CVE_BITA + ", ");
-                    csvStream.Write(minve.VTAS_ANL_C + ", ");
+                    csvStream.Write(inve.PESO + ", ");
+                    csvStream.Write(inve.VOLUMEN + ", ");
+                    csvStream.Write(inve.CVE_ESQIMPU + ", ");
+                    csvStream.Write(inve.CVE_BITA + ", ");
+                    csvStream.Write(inve.VTAS_ANL_C + ", ");
 
-                    csvStream.Write(minve.VTAS_ANL_M + ", ");
-                    csvStream.Write(minve.COMP_ANL_C + ", ");
-                    csvStream.Write(minve.COMP_ANL_M + ", ");
-                    csvStream.Write(minve.PREFIJO + ", ");
-                    csvStream.Write(minve.TALLA + ", ");
+                    csvStream.Write(inve.VTAS_ANL_M + ", ");
+                    csvStream.Write(inve.COMP_ANL_C + ", ");
+                    csvStream.Write(inve.COMP_ANL_M + ", ");
+                    csvStream.Write(inve.PREFIJO + ", ");
+                    csvStream.Write(inve.TALLA + ", ");
 
-                    csvStream.Write(minve.COLOR + ", ");
-                    csvStream.Write(minve.CUENT_CONT + ", ");
-                    csvStream.Write(minve.CVE_IMAGEN + ", ");
-                    csvStream.Write(minve.BLK_CST_EXT + ", ");
-                    csvStream.Write(minve.STATUS + ", ");
+                    csvStream.Write(inve.COLOR + ", ");
+                    csvStream.Write(inve.CUENT_CONT + ", ");
+                    csvStream.Write(inve.CVE_IMAGEN + ", ");
+                    csvStream.Write(inve.BLK_CST_EXT + ", ");
+                    csvStream.Write(inve.STATUS + ", ");
 
-                    csvStream.Write(minve.MAN_IEPS + ", ");
-                    csvStream.Write(minve.APL_MAN_IMP + ", ");
-                    csvStream.Write(minve.CUOTA_IEPS + ", ");
-                    csvStream.Write(minve.APL_MAN_IEPS + ", ");
+                    csvStream.Write(inve.MAN_IEPS + ", ");
+                    csvStream.Write(inve.APL_MAN_IMP + ", ");
+                    csvStream.Write(inve.CUOTA_IEPS + ", ");
+                    csvStream.Write(inve.APL_MAN_IEPS + ", ");
 
-                    csvStream.Write(minve.UUID + ", ");
-                    csvStream.Write(minve.VERSION_SINC + ", ");
-                    csvStream.Write(minve.VERSION_SINC_FECHA_IMG + ", ");
+                    csvStream.Write(inve.UUID + ", ");
+                    csvStream.Write(inve.VERSION_SINC + ", ");
+                    csvStream.Write(inve.VERSION_SINC_FECHA_IMG + ", ");
 
-                    csvStream.Write(minve.CVE_PRODSERV + ", ");
+                    csvStream.Write(inve.CVE_PRODSERV + ", ");
                     // CVE_UNIDAD ends the row without a separator, keeping 50 fields to match the
                     // header.
-                    csvStream.Write(minve.CVE_UNIDAD);
+                    csvStream.Write(inve.CVE_UNIDAD);
 
                     csvStream.Write(newline);
                 }
