@@ -79,7 +79,7 @@ namespace Report.Compras
                 Phrase nombreEmpresa = new Phrase($"{config.DatosEmpresa?.Nombre}", tituloBold);
                 Phrase calleEmpresa = new Phrase($"{config.DatosEmpresa?.Calle} {config.DatosEmpresa?.Colonia}", titulo);
 
-                Phrase ordenCabecera = new Phrase($"Devolucion {devolucion.FolioDevolucion}", titulo);
+                Phrase folioCabecera = new Phrase($"Devolucion {devolucion.FolioDevolucion}", titulo);
 
 
                 Phrase localidadEmpresa = new Phrase($"{config.DatosEmpresa?.Localidad} {config.DatosEmpresa?.Estado}", titulo);
@@ -97,7 +97,7 @@ namespace Report.Compras
                 PdfPCell horizontalLine = new PdfPCell(new Phrase(" ", font)) { Colspan = 7, Border = 0, BorderWidthBottom = 0.5f, BorderColorBottom = BaseColor.BLACK };
                 PdfPCell renglon1 = new PdfPCell(nombreEmpresa) { Colspan = 7 };
                 PdfPCell renglon2 = new PdfPCell(calleEmpresa) { Colspan = 5 };
-                PdfPCell renglon3 = new PdfPCell(ordenCabecera) { Colspan = 2 };
+                PdfPCell renglon3 = new PdfPCell(folioCabecera) { Colspan = 2 };
                 PdfPCell renglon4 = new PdfPCell(localidadEmpresa) { Colspan = 5 };
                 PdfPCell renglon5 = new PdfPCell(copia) { Colspan = 2 };
 

@@ -185,18 +185,18 @@ namespace Report.Compras
                 PdfPCell direccionNombre = new PdfPCell(new Phrase(String.Format("{0}", orden.Proveedor?.Calle), normal));
                 // ToShortDateString follows the current thread culture, so the date layout depends
                 // on the machine that builds the PDF.
-                PdfPCell direccionClave = new PdfPCell(new Phrase(String.Format("Fecha Elab: {0}", orden.FechaDoc.ToShortDateString()), normal));
+                PdfPCell fechaElab = new PdfPCell(new Phrase(String.Format("Fecha Elab: {0}", orden.FechaDoc.ToShortDateString()), normal));
 
                 direccionTitle.Border = PdfPCell.NO_BORDER;
                 direccionTitle.Colspan = 1;
                 direccionNombre.Border = PdfPCell.NO_BORDER;
                 direccionNombre.Colspan = 4;
-                direccionClave.Border = PdfPCell.NO_BORDER;
-                direccionClave.Colspan = 2;
+                fechaElab.Border = PdfPCell.NO_BORDER;
+                fechaElab.Colspan = 2;
 
                 table.AddCell(direccionTitle);
                 table.AddCell(direccionNombre);
-                table.AddCell(direccionClave);
+                table.AddCell(fechaElab);
 
                 Paragraph p4 = new Paragraph("Población");
                 p4.Add(new Chunk(glue));
@@ -205,18 +205,18 @@ namespace Report.Compras
                 PdfPCell poblacionTitle = new PdfPCell(p4);
                 PdfPCell poblacionNombre = new PdfPCell(new Phrase(String.Format("{0}", orden.Proveedor?.Localidad), normal));
                 // Empty cell that keeps the Población row at 7 columns.
-                PdfPCell poblacionClave = new PdfPCell(new Phrase(String.Format(""), normal));
+                PdfPCell poblacionVacio = new PdfPCell(new Phrase(String.Format(""), normal));
 
                 poblacionTitle.Border = PdfPCell.NO_BORDER;
                 poblacionTitle.Colspan = 1;
                 poblacionNombre.Border = PdfPCell.NO_BORDER;
                 poblacionNombre.Colspan = 4;
-                poblacionClave.Border = PdfPCell.NO_BORDER;
-                poblacionClave.Colspan = 2;
+                poblacionVacio.Border = PdfPCell.NO_BORDER;
+                poblacionVacio.Colspan = 2;
 
                 table.AddCell(poblacionTitle);
                 table.AddCell(poblacionNombre);
-                table.AddCell(poblacionClave);
+                table.AddCell(poblacionVacio);
 
                 Paragraph p5 = new Paragraph("Teléfono");
                 p5.Add(new Chunk(glue));
@@ -224,18 +224,18 @@ namespace Report.Compras
                 //to the header table
                 PdfPCell telefonoTitle = new PdfPCell(p5);
                 PdfPCell telefonoNombre = new PdfPCell(new Phrase(String.Format("{0}", orden.Proveedor?.Telefono), normal));
-                PdfPCell telefonoClave = new PdfPCell(new Phrase(String.Format("Fecha Rec.: {0}", orden.FechaRec.ToShortDateString()), normal));
+                PdfPCell fechaRec = new PdfPCell(new Phrase(String.Format("Fecha Rec.: {0}", orden.FechaRec.ToShortDateString()), normal));
 
                 telefonoTitle.Border = PdfPCell.NO_BORDER;
                 telefonoTitle.Colspan = 1;
                 telefonoNombre.Border = PdfPCell.NO_BORDER;
                 telefonoNombre.Colspan = 4;
-                telefonoClave.Border = PdfPCell.NO_BORDER;
-                telefonoClave.Colspan = 2;
+                fechaRec.Border = PdfPCell.NO_BORDER;
+                fechaRec.Colspan = 2;
 
                 table.AddCell(telefonoTitle);
                 table.AddCell(telefonoNombre);
-                table.AddCell(telefonoClave);
+                table.AddCell(fechaRec);
 
                 Paragraph p6 = new Paragraph("R.F.C.");
                 p6.Add(new Chunk(glue));
@@ -243,18 +243,18 @@ namespace Report.Compras
                 //to the header table
                 PdfPCell rfcTitle = new PdfPCell(p6);
                 PdfPCell rfcNombre = new PdfPCell(new Phrase(String.Format("{0}", orden.Proveedor?.Rfc), normal));
-                PdfPCell rfcClave = new PdfPCell(new Phrase(String.Format("REFERENCIA: {0}", orden.ReferenciaProveedor), normal));
+                PdfPCell referencia = new PdfPCell(new Phrase(String.Format("REFERENCIA: {0}", orden.ReferenciaProveedor), normal));
 
                 rfcTitle.Border = PdfPCell.NO_BORDER;
                 rfcTitle.Colspan = 1;
                 rfcNombre.Border = PdfPCell.NO_BORDER;
                 rfcNombre.Colspan = 4;
-                rfcClave.Border = PdfPCell.NO_BORDER;
-                rfcClave.Colspan = 2;
+                referencia.Border = PdfPCell.NO_BORDER;
+                referencia.Colspan = 2;
 
                 table.AddCell(rfcTitle);
                 table.AddCell(rfcNombre);
-                table.AddCell(rfcClave);
+                table.AddCell(referencia);
 
                 // WriteSelectedRows needs an absolute TotalWidth; on Letter (612 points wide) this
                 // gives 532, leaving 40 points on each side, matching the x offset of 40 below.
